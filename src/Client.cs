@@ -40,9 +40,9 @@ public class Client
     public static bool VirtualChannelEntry(ref Win32.WtsApi32.ChannelEntryPoints entry)
     {
         Assembly myself = Assembly.GetExecutingAssembly();
-        string workingDirectory = Path.GetDirectoryName(myself.CodeBase);
-        // CodeBase is a URI, so the directory name keeps a "file:\" prefix that must be stripped
-        // before it can be used as a path.
+        string workingDirectory = Path.GetDirectoryName(new Uri(myself.CodeBase).LocalPath);
+        // CodeBase is a URI (file:///C:/... on Windows, file:///folder under Mono); its local path
+        // gives the folder on both, and a "file:\" prefix, should one remain, is stripped.
         if (workingDirectory.StartsWith(@"file:\"))
         {
             workingDirectory = workingDirectory.Remove(0, @"file:\".Length);

@@ -37,7 +37,7 @@ namespace Solrenia.Core.RDPClient.Controls
                     this.ProfileCollection.Add(value);
                     // Only the scanner type shows the scanner group; every other type shows the
                     // camera group.
-                    if (value.CameraScannerSetting.ScannerType == global::Solrenia.Core.RDPClient.DAL.ClientScannerType.Scanner)
+                    if (value.CameraScannerSetting.ScannerType == global::Solrenia.Core.RDPClient.Enums.ScannerTypeEnum.WiaScanner)
                     {
                         this.ScannerLayoutControlGroup.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                         this.CameraLayoutControlGroup.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
