@@ -1,4 +1,3 @@
-using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 using Solrenia.Core.RDPClient.XPO;
 using System;
@@ -34,7 +33,7 @@ namespace Solrenia.Core.RDPClient.Forms
                 cameraScannerProfileControl.ImageIntentLookupEdit.Properties.Items.Add(intent);
             }
 
-            var profile = _uow.FindObject<CameraScannerProfile>(new OperandProperty("Oid") == oid);
+            var profile = _uow.GetObjectByKey<CameraScannerProfile>(oid);
             if (profile != null)
             {
                 Text = $"Profile: {profile.ProfileName}";
