@@ -677,6 +677,32 @@ namespace Solrenia.Core.RDPClient.Controls
     }
 
     /// <summary>
+    /// Enumerate WIA scanners attached to the system. A failing WIA service is logged, so the
+    /// cameras are still listed.
+    /// </summary>
+    private void EnumerateScanners()
+    {
+      try
+      {
+        DeviceManager = new WIA.DeviceManager();
+        foreach (WIA.DeviceInfo info in DeviceManager.DeviceInfos)
+        {
+          if (info.Type != WIA.WiaDeviceType.ScannerDeviceType) continue;
+          var name = info.DeviceID;
+          foreach (WIA.Property property in info.Properties)
+          {
+            if (property.Name == "Name") name = Convert.ToString(property.get_Value());
+          }
+          devices.Add(new ScannerDeviceInfoWrapper(name, info.DeviceID));
+        }
+      }
+      catch (Exception ex)
+      {
+        Log.Error(ex, "Error enumerating WIA scanners");
+      }
+    }
+
+    /// <summary>
     /// Capabilities that repeat a frame size are skipped, so only the first frame rate seen for
     /// each size is kept. Enumeration errors leave the lists empty.
     /// </summary>
@@ -1306,6 +1332,87 @@ namespace Solrenia.Core.RDPClient.Controls
       }
     }
 
+    // Profile intent names (line, magenta, photo, shaded, text) to WIA_IPS_CUR_INTENT flags: MINIMIZE_SIZE, MAXIMIZE_QUALITY, COLOR, GRAYSCALE, TEXT.
+    private static readonly System.Collections.Generic.Dictionary<string, int> wiaIntentFlags = new System.Collections.Generic.Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
+    {
+      { "line", 0x10000 },
+      { "magenta", 0x20000 },
+      { "photo", 0x1 },
+      { "shaded", 0x2 },
+      { "text", 0x4 }
+    };
+
+    /// <summary>
+    /// Scans one page from the WIA scanner with the current profile's brightness, contrast and
+    /// intent. The page goes through PostProcess like a camera capture, so it shows, can be
+    /// rotated and is sent by Save.
+    /// </summary>
+    private void ScanDocuments(string deviceId)
+    {
+      const int WIA_IPS_CUR_INTENT = 6146;
+      const int WIA_IPS_BRIGHTNESS = 6154;
+      const int WIA_IPS_CONTRAST = 6155;
+      try
+      {
+        Cursor = Cursors.WaitCursor;
+        if (WiaDev == null || _item == null || WiaDev.DeviceID != deviceId)
+        {
+          WiaDev = null;
+          _item = null;
+          foreach (WIA.DeviceInfo info in new WIA.DeviceManager().DeviceInfos)
+          {
+            if (info.DeviceID == deviceId)
+            {
+              WiaDev = info.Connect();
+              _item = WiaDev.Items[1];
+            }
+          }
+        }
+        if (_item == null)
+        {
+          XtraMessageBox.Show("The scanner could not be found. Check that it is connected and switched on.", "Scanner Not Found", MessageBoxButtons.OK, MessageBoxIcon.Error);
+          return;
+        }
+
+        var intent = 0;
+        foreach (var name in (CurrentProfile.CurrentIntent ?? string.Empty).Split(','))
+        {
+          if (wiaIntentFlags.TryGetValue(name.Trim(), out var flag)) intent |= flag;
+        }
+        foreach (WIA.Property property in _item.Properties)
+        {
+          object value = null;
+          if (property.PropertyID == WIA_IPS_BRIGHTNESS) value = CurrentProfile.Brightness;
+          else if (property.PropertyID == WIA_IPS_CONTRAST) value = CurrentProfile.Contrast;
+          else if (property.PropertyID == WIA_IPS_CUR_INTENT) value = intent;
+          if (value != null) property.set_Value(ref value);
+        }
+
+        var imageFile = (WIA.ImageFile)_item.Transfer(wiaFormatPNG);
+        var bytes = (byte[])imageFile.FileData.get_BinaryData();
+        Bitmap bitmap;
+        using (var ms = new MemoryStream(bytes))
+        using (var scanned = Image.FromStream(ms))
+        {
+          bitmap = new Bitmap(scanned);
+        }
+
+        var old = PictureEdit.Image;
+        PictureEdit.Image = null;
+        old?.Dispose();
+        PostProcess(ref bitmap);
+        Image = PictureEdit.Image;
+      }
+      catch (Exception ex)
+      {
+        XtraMessageBox.Show($"An error occurred scanning: {ex.Message}", "Scanner Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+      }
+      finally
+      {
+        Cursor = Cursors.Default;
+      }
+    }
+
     private void ScanButton_ItemClick(object sender, EventArgs e)
     {
       if (CameraMode == CameraModeEnum.Initialising)
@@ -1625,6 +1732,7 @@ namespace Solrenia.Core.RDPClient.Controls
             SaveSettings();
           }
           CameraMode = CameraModeEnum.Initialising;
+          videoDevice.VideoResolution = videoCapabilities?.FirstOrDefault(c => c.FrameSize == CurrentProfile.FrameSize) ?? videoDevice.VideoResolution;
           videoDevice.Start();
         }
 
@@ -1662,7 +1770,8 @@ namespace Solrenia.Core.RDPClient.Controls
           Marshal.CleanupUnusedObjectsInCurrentContext();
           Marshal.ReleaseComObject(videoDeviceToStop.SourceObject);
         }
-        GC.WaitForFullGCComplete(10);
+        // Mono does not implement WaitForFullGCComplete; the collections below still run there.
+        try { GC.WaitForFullGCComplete(10); } catch (NotImplementedException) { }
         GC.Collect();
         GC.WaitForPendingFinalizers();
         GC.Collect();

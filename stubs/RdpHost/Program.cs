@@ -104,6 +104,30 @@ namespace RdpHost
             initEvent?.Invoke(InitHandle, WtsApi32.ChannelEvents.Terminated, null, 0);
         }
 
+        private static void ReadInput(Control ui)
+        {
+            string line;
+            while ((line = Console.In.ReadLine()) != null)
+            {
+                if (line.Trim().Length > 0)
+                {
+                    Send(Encoding.UTF8.GetBytes(line));
+                }
+            }
+
+            // Lets the last message open its window, then waits for the user to finish with it.
+            Thread.Sleep(1500);
+            while ((bool)ui.Invoke(new Func<bool>(() => Application.OpenForms.Cast<Form>()
+                       .Any(f => f.Visible && !(f is MainForm)))))
+            {
+                Thread.Sleep(200);
+            }
+
+            Disconnect();
+            Console.Error.WriteLine("host: disconnected");
+            ui.BeginInvoke(new Action(Application.ExitThread));
+        }
+
         /// <summary>
         /// Compresses one message and hands it to the open channel in chunks, as the RDP client does.
         /// </summary>
