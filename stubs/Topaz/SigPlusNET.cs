@@ -862,7 +862,7 @@ namespace Topaz
             });
         }
 
-        // Shows the pad window while the tablet is on and closes it otherwise.
+        // Shows the pad window while the tablet is on (raising it) and closes it otherwise.
         private void UpdateWindow()
         {
             bool show;
@@ -876,7 +876,13 @@ namespace Topaz
                 padWindow = new PadWindow(this);
                 padWindow.Show();
             }
-            else if (!show && padWindow != null)
+            else if (show)
+            {
+                // Without a window manager TopMost does nothing, so a form shown later can cover
+                // the pad; each switch-on raises it again.
+                padWindow.BringToFront();
+            }
+            else if (padWindow != null)
             {
                 PadWindow window = padWindow;
                 padWindow = null;
