@@ -157,7 +157,10 @@ namespace Solrenia.Core.RDPClient.Tests
             {
                 form.Invoke(new Action(form.Close));
             }
-            RdpHost.Program.Disconnect();
+            if (!Ui.Run(() => Main.IsDisposed))
+            {
+                RdpHost.Program.Disconnect();
+            }
             RdpHost.Program.MessageWritten -= Written;
             Serilog.Log.CloseAndFlush();
         }

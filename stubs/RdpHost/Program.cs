@@ -123,8 +123,15 @@ namespace RdpHost
                 Thread.Sleep(200);
             }
 
-            Disconnect();
-            Console.Error.WriteLine("host: disconnected");
+            try
+            {
+                Disconnect();
+                Console.Error.WriteLine("host: disconnected");
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("host: the add-in failed on Disconnected: " + ex.Message);
+            }
             ui.BeginInvoke(new Action(Application.ExitThread));
         }
 
