@@ -155,7 +155,14 @@ namespace Solrenia.Core.RDPClient.Tests
         {
             foreach (Form form in Ui.Run(() => Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).ToList()))
             {
-                form.Invoke(new Action(form.Close));
+                try
+                {
+                    form.Invoke(new Action(form.Close));
+                }
+                catch (InvalidOperationException)
+                {
+                    // Closed with the form that owned it.
+                }
             }
             if (!Ui.Run(() => Main.IsDisposed))
             {

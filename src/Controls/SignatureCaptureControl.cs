@@ -652,7 +652,7 @@ namespace Solrenia.Core.RDPClient.Controls
                             SignatureComplete(this, Signature);
 
                         SigPlusNET?.SetLCDCaptureMode(1);
-                        SigPlusNET?.LCDRefresh(0, 0, 0, 240, 64);
+                        SigPlusNET?.LCDRefresh(0, 0, 0, lcdSize.Width, lcdSize.Height);
 
                         int width = SigPlusNET.LCDStringWidth(DefaultFont, STR_SignatureComplete) + 20;
                         int height = SigPlusNET.LCDStringHeight(DefaultFont, STR_SignatureComplete) + 20;

@@ -5,8 +5,8 @@
 // ToClientMessage as JSON; it is gzip-compressed and handed to the channel's open event in chunks of
 // at most 1600 bytes (First/Middle/Last, or Only for one chunk). Every message the add-in writes is
 // printed, decoded, as one JSON line on standard output. At the end of input, once no window but
-// the main one is left visible, it raises Disconnected and Terminated and exits (0, or 1 when
-// VirtualChannelEntry returned false).
+// the main one (and the signature pad's own) is left visible, it raises Disconnected and Terminated
+// and exits (0, or 1 when VirtualChannelEntry returned false).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -118,7 +118,7 @@ namespace RdpHost
             // Lets the last message open its window, then waits for the user to finish with it.
             Thread.Sleep(1500);
             while ((bool)ui.Invoke(new Func<bool>(() => Application.OpenForms.Cast<Form>()
-                       .Any(f => f.Visible && !(f is MainForm)))))
+                       .Any(f => f.Visible && !(f is MainForm) && f.GetType().Namespace != "Topaz"))))
             {
                 Thread.Sleep(200);
             }
