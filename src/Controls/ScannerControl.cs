@@ -919,7 +919,9 @@ namespace Solrenia.Core.RDPClient.Controls
     }
 
     /// <summary>
-    /// The new profile is committed before the form opens, so the form can load it by Oid.
+    /// The new profile is committed before the form opens, so the form can load it by Oid. The
+    /// form saves it in a session of its own, so the list is then reloaded and the profile chosen
+    /// in it, which applies it as choosing it by hand does.
     /// </summary>
     private void NewProfileButton_Click(object sender, EventArgs e)
     {
@@ -957,6 +959,8 @@ namespace Solrenia.Core.RDPClient.Controls
 
       p.Oid = oid;
       SaveSettings();
+      ((XPCollection)ProfileLookUpEdit.Properties.DataSource).Reload();
+      ProfileLookUpEdit.EditValue = p;
       CurrentProfile = p;
 
     }

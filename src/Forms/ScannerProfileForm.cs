@@ -44,8 +44,6 @@ namespace Solrenia.Core.RDPClient.Forms
 
         private void OkButton_Click(object sender, EventArgs e)
         {
-            // Ends any edit still in progress so the bound profile holds it before the commit.
-            Validate();
             _uow.CommitChanges();
             DialogResult = System.Windows.Forms.DialogResult.OK;
             Close();

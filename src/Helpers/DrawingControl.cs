@@ -10,7 +10,9 @@ namespace Solrenia.Core.RDPClient.Helpers
     public static class DrawingControl
     {
         private const int WM_SETREDRAW = 11;
-        private static bool hasUser32 = true;
+        // Only Windows has user32; Mono elsewhere maps it to a library that prints each call on
+        // standard output (where the host prints the replies) and does nothing.
+        private static bool hasUser32 = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
         [DllImport("user32.dll")]
         private static extern int SendMessage(IntPtr hWnd, int msg, bool wParam, int lParam);

@@ -46,9 +46,12 @@ namespace AForge.StandIn
             {
                 var frame = new Bitmap(size.Width, size.Height, PixelFormat.Format24bppRgb);
                 using (var g = Graphics.FromImage(frame))
+                using (var edges = new ImageAttributes())
                 {
                     g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                    g.DrawImage(image, new Rectangle(Point.Empty, size));
+                    // Mirrored edges: otherwise scaling blends the black of the new frame into its border.
+                    edges.SetWrapMode(WrapMode.TileFlipXY);
+                    g.DrawImage(image, new Rectangle(Point.Empty, size), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, edges);
                 }
                 return frame;
             }
