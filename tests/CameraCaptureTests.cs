@@ -229,6 +229,22 @@ namespace Solrenia.Core.RDPClient.Tests
                     Cancel(scanner);
                 }
                 Assert.Equal("1|1", Sql(session, "SELECT (SELECT count(*) FROM CameraScannerSetting)||'|'||(SELECT count(*) FROM CameraScannerProfile)"));
+
+                // Cancel while the camera is still initialising forgets the device (the button itself is
+                // disabled until the first frame, so its handler is called directly).
+                scanner = Open(session, Session.Message(3));
+                Ui.Run(() =>
+                {
+                    var devices = Part<LookUpEdit>(scanner, "DeviceNameLookupEdit");
+                    var camera = devices.EditValue;
+                    devices.EditValue = null;
+                    devices.EditValue = camera;
+                    Assert.Equal(CameraModeEnum.Initialising, scanner.CameraMode);
+                    typeof(ScannerControl).GetMethod("Cancel_ItemClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(scanner, new object[] { scanner, EventArgs.Empty });
+                });
+                Closed(scanner);
+                Assert.Equal("", Sql(session, "SELECT group_concat(LastUsedDevice) FROM SystemSettings"));
             }
         }
 
