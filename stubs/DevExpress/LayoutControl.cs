@@ -1,6 +1,8 @@
-// Stand-in for DevExpress.XtraLayout.LayoutControl: a panel that leaves each control where the
-// designer put it, paints the captions and group frames of its Root group's items, and hides the
-// controls of hidden items (see LayoutItems.cs). Reads no environment variables.
+// Stand-in for DevExpress.XtraLayout.LayoutControl: a panel that fits the designed layout of its
+// Root group to its client size (each item's designed rectangle stretched per axis by client size
+// / Root's designed size), places each item's control there, paints the captions and group
+// frames, and hides the controls of hidden items (see LayoutItems.cs). Reads no environment
+// variables.
 using DevExpress.XtraEditors;
 using System;
 using System.ComponentModel;
@@ -19,7 +21,7 @@ namespace DevExpress.XtraLayout
     {
         private LayoutControlGroup root;
         private int updateCount;
-        private SizeF scale = new SizeF(1f, 1f);
+        private bool arranging;
 
         public LayoutControl()
         {
@@ -46,7 +48,7 @@ namespace DevExpress.XtraLayout
                     root.SetRootOwner(this);
                     root.UpdateControlsVisible(false);
                 }
-                Invalidate();
+                PerformLayout();
             }
         }
 
@@ -71,23 +73,43 @@ namespace DevExpress.XtraLayout
         }
 
         /// <summary>
-        /// Item locations and sizes are in designer units; when the form scales its controls (to
-        /// its font), they are scaled by the same factor for painting.
+        /// Maps a rectangle in designer units (relative to the Root group) to client coordinates:
+        /// the designed layout is stretched per axis to the client size. Edges are mapped, so
+        /// items that touch in the design touch here.
         /// </summary>
-        internal int ScaleX(int value)
+        internal Rectangle ToClient(Rectangle designed)
         {
-            return (int)Math.Round(value * scale.Width);
+            Size design = root?.Size ?? Size.Empty;
+            float fx = design.Width > 0 ? ClientSize.Width / (float)design.Width : 1f;
+            float fy = design.Height > 0 ? ClientSize.Height / (float)design.Height : 1f;
+            int left = (int)Math.Round(designed.Left * fx);
+            int top = (int)Math.Round(designed.Top * fy);
+            int right = (int)Math.Round(designed.Right * fx);
+            int bottom = (int)Math.Round(designed.Bottom * fy);
+            return Rectangle.FromLTRB(left, top, Math.Max(left, right), Math.Max(top, bottom));
         }
 
-        internal int ScaleY(int value)
+        /// <summary>
+        /// Places the items' controls, always from the designed values (so nested layout controls
+        /// and the form's scaling do not add up).
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs levent)
         {
-            return (int)Math.Round(value * scale.Height);
-        }
-
-        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
-        {
-            base.ScaleControl(factor, specified);
-            scale = new SizeF(scale.Width * factor.Width, scale.Height * factor.Height);
+            base.OnLayout(levent);
+            if (root == null || arranging)
+            {
+                return;
+            }
+            arranging = true;
+            try
+            {
+                root.Arrange(this, Point.Empty);
+            }
+            finally
+            {
+                arranging = false;
+            }
+            Invalidate();
         }
 
         /// <summary>Called by items when something that shows has changed.</summary>
@@ -95,7 +117,7 @@ namespace DevExpress.XtraLayout
         {
             if (updateCount == 0)
             {
-                Invalidate();
+                PerformLayout();
             }
         }
 
@@ -112,7 +134,7 @@ namespace DevExpress.XtraLayout
         void ISupportInitialize.EndInit()
         {
             root?.UpdateControlsVisible(false);
-            Invalidate();
+            PerformLayout();
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraLayout (the items): layout items and groups as plain objects that
-// keep what the designer sets, hide or disable the controls they hold, and paint their captions,
-// labels, separators and group frames on the LayoutControl. Reads no environment variables.
+// keep what the designer sets, place (at their designed rectangles, fitted by the LayoutControl to
+// its size), hide or disable the controls they hold, and paint their captions, labels, separators
+// and group frames on the LayoutControl. Reads no environment variables.
 using DevExpress.Utils;
 using DevExpress.Utils.Svg;
 using DevExpress.XtraLayout.Utils;
@@ -204,32 +205,33 @@ namespace DevExpress.XtraLayout
         {
         }
 
-        /// <summary>Paints the item; origin is the client origin of the group that holds it.</summary>
+        /// <summary>
+        /// Places the item's control (for a group, its items' controls) on the layout control;
+        /// origin is the designed client origin of the group that holds it.
+        /// </summary>
+        internal virtual void Arrange(LayoutControl owner, Point origin)
+        {
+        }
+
+        /// <summary>Paints the item; origin is the designed client origin of its group.</summary>
         internal virtual void Paint(Graphics g, LayoutControl owner, Point origin)
         {
         }
 
-        /// <summary>
-        /// The item's bounds on the layout control, scaled as the controls were (see
-        /// LayoutControl.ScaleX).
-        /// </summary>
-        internal Rectangle Bounds(LayoutControl owner, Point origin)
+        /// <summary>The item's designed bounds, in designer units relative to the Root group.</summary>
+        internal Rectangle DesignBounds(Point origin)
         {
-            return new Rectangle(
-                origin.X + owner.ScaleX(location.X),
-                origin.Y + owner.ScaleY(location.Y),
-                owner.ScaleX(size.Width),
-                owner.ScaleY(size.Height));
+            return new Rectangle(origin.X + location.X, origin.Y + location.Y, size.Width, size.Height);
         }
 
-        /// <summary>The item's bounds less its padding and spacing.</summary>
-        internal Rectangle ContentBounds(LayoutControl owner, Point origin)
+        /// <summary>The item's designed bounds less its padding and spacing.</summary>
+        internal Rectangle ContentBounds(Point origin)
         {
-            Rectangle r = Bounds(owner, origin);
-            int left = owner.ScaleX(Padding.Left + Spacing.Left);
-            int top = owner.ScaleY(Padding.Top + Spacing.Top);
-            int right = owner.ScaleX(Padding.Right + Spacing.Right);
-            int bottom = owner.ScaleY(Padding.Bottom + Spacing.Bottom);
+            Rectangle r = DesignBounds(origin);
+            int left = Padding.Left + Spacing.Left;
+            int top = Padding.Top + Spacing.Top;
+            int right = Padding.Right + Spacing.Right;
+            int bottom = Padding.Bottom + Spacing.Bottom;
             return new Rectangle(
                 r.X + left,
                 r.Y + top,
@@ -346,44 +348,56 @@ namespace DevExpress.XtraLayout
             }
         }
 
+        /// <summary>
+        /// Splits the item's designed content into the caption's part (TextSize on the side of
+        /// TextLocation) and the control's part (the rest, less TextToControlDistance).
+        /// </summary>
+        private Rectangle ControlBounds(Point origin, out Rectangle caption)
+        {
+            Rectangle content = ContentBounds(origin);
+            caption = Rectangle.Empty;
+            if (!TextVisible || Text.Length == 0)
+            {
+                return content;
+            }
+            int width = Math.Min(TextSize.Width, content.Width);
+            int height = Math.Min(TextSize.Height, content.Height);
+            int dx = Math.Min(content.Width, width + TextToControlDistance);
+            int dy = Math.Min(content.Height, height + TextToControlDistance);
+            switch (TextLocation)
+            {
+                case Locations.Top:
+                    caption = new Rectangle(content.X, content.Y, content.Width, height);
+                    return new Rectangle(content.X, content.Y + dy, content.Width, content.Height - dy);
+                case Locations.Bottom:
+                    caption = new Rectangle(content.X, content.Bottom - height, content.Width, height);
+                    return new Rectangle(content.X, content.Y, content.Width, content.Height - dy);
+                case Locations.Right:
+                    caption = new Rectangle(content.Right - width, content.Y, width, content.Height);
+                    return new Rectangle(content.X, content.Y, content.Width - dx, content.Height);
+                default:
+                    caption = new Rectangle(content.X, content.Y, width, content.Height);
+                    return new Rectangle(content.X + dx, content.Y, content.Width - dx, content.Height);
+            }
+        }
+
+        internal override void Arrange(LayoutControl owner, Point origin)
+        {
+            if (control != null && control.Parent == owner)
+            {
+                control.Bounds = owner.ToClient(ControlBounds(origin, out _));
+            }
+        }
+
         internal override void Paint(Graphics g, LayoutControl owner, Point origin)
         {
             if (!IsVisibleInLayout || !TextVisible || Text.Length == 0)
             {
                 return;
             }
-            Font font = CaptionFont(owner);
-            SizeF measured = g.MeasureString(Text, font);
-            int width = Math.Max(owner.ScaleX(TextSize.Width), (int)Math.Ceiling(measured.Width));
-            int height = Math.Max(owner.ScaleY(TextSize.Height), (int)Math.Ceiling(measured.Height));
-            Rectangle bounds;
-            if (control == null || control.Parent != owner)
-            {
-                Rectangle content = ContentBounds(owner, origin);
-                bounds = new Rectangle(content.X, content.Y, width, content.Height);
-            }
-            else
-            {
-                Rectangle c = control.Bounds;
-                int gap = TextToControlDistance;
-                switch (TextLocation)
-                {
-                    case Locations.Top:
-                        bounds = new Rectangle(c.Left, Math.Max(0, c.Top - gap - height), Math.Max(width, c.Width), height);
-                        break;
-                    case Locations.Bottom:
-                        bounds = new Rectangle(c.Left, c.Bottom + gap, Math.Max(width, c.Width), height);
-                        break;
-                    case Locations.Right:
-                        bounds = new Rectangle(c.Right + gap, c.Top, width, c.Height);
-                        break;
-                    default:
-                        bounds = new Rectangle(Math.Max(0, c.Left - gap - width), c.Top, width, c.Height);
-                        break;
-                }
-            }
+            ControlBounds(origin, out Rectangle caption);
             Color color = control != null && !control.Enabled ? SystemColors.GrayText : owner.ForeColor;
-            DrawText(g, Text, font, color, bounds);
+            DrawText(g, Text, CaptionFont(owner), color, owner.ToClient(caption));
         }
     }
 
@@ -409,7 +423,7 @@ namespace DevExpress.XtraLayout
                 return;
             }
             Color color = IsEnabledInLayout ? owner.ForeColor : SystemColors.GrayText;
-            DrawText(g, Text, CaptionFont(owner), color, ContentBounds(owner, origin));
+            DrawText(g, Text, CaptionFont(owner), color, owner.ToClient(ContentBounds(origin)));
         }
     }
 
@@ -427,7 +441,7 @@ namespace DevExpress.XtraLayout
             {
                 return;
             }
-            Rectangle r = ContentBounds(owner, origin);
+            Rectangle r = owner.ToClient(ContentBounds(origin));
             using (var pen = new Pen(SystemColors.ControlDark))
             {
                 if (r.Width >= r.Height)
@@ -506,45 +520,59 @@ namespace DevExpress.XtraLayout
             }
         }
 
+        /// <summary>The designed client origin of this group's items (see the class summary).</summary>
+        private Point ClientOrigin(Point origin)
+        {
+            var client = new Point(origin.X + Location.X, origin.Y + Location.Y);
+            if (groupBordersVisible)
+            {
+                client.Offset(1 + Padding.Left + Spacing.Left, (TextVisible ? CaptionHeight : 1) + Padding.Top + Spacing.Top);
+            }
+            else if (EnableIndentsWithoutBorders == DefaultBoolean.True)
+            {
+                client.Offset(Padding.Left, Padding.Top);
+            }
+            return client;
+        }
+
+        internal override void Arrange(LayoutControl owner, Point origin)
+        {
+            Point client = ClientOrigin(origin);
+            foreach (BaseLayoutItem item in Items)
+            {
+                item.Arrange(owner, client);
+            }
+        }
+
         internal override void Paint(Graphics g, LayoutControl owner, Point origin)
         {
             if (!IsVisibleInLayout)
             {
                 return;
             }
-            Rectangle bounds = Bounds(owner, origin);
-            var client = new Point(bounds.X, bounds.Y);
-            int captionHeight = owner.ScaleY(CaptionHeight);
-            if (groupBordersVisible)
+            Rectangle designed = DesignBounds(origin);
+            Rectangle bounds = owner.ToClient(designed);
+            if (groupBordersVisible && bounds.Width > 1 && bounds.Height > 1)
             {
-                bool caption = TextVisible && Text.Length > 0;
-                if (bounds.Width > 1 && bounds.Height > 1)
+                if (TextVisible && Text.Length > 0)
                 {
-                    if (caption)
+                    int captionHeight = owner.ToClient(new Rectangle(designed.X, designed.Y, designed.Width, CaptionHeight)).Height;
+                    using (var brush = new SolidBrush(SystemColors.ControlLight))
                     {
-                        using (var brush = new SolidBrush(SystemColors.ControlLight))
-                        {
-                            g.FillRectangle(brush, bounds.X, bounds.Y, bounds.Width, captionHeight);
-                        }
-                        Font font = AppearanceGroup.Options.UseFont && AppearanceGroup.Font != null
-                            ? AppearanceGroup.Font
-                            : owner.Font;
-                        var captionBounds = new Rectangle(bounds.X + 6, bounds.Y, bounds.Width - 12, captionHeight);
-                        DrawText(g, Text, font, IsEnabledInLayout ? owner.ForeColor : SystemColors.GrayText, captionBounds);
+                        g.FillRectangle(brush, bounds.X, bounds.Y, bounds.Width, captionHeight);
                     }
-                    using (var pen = new Pen(SystemColors.ControlDark))
-                    {
-                        g.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
-                    }
+                    Font font = AppearanceGroup.Options.UseFont && AppearanceGroup.Font != null
+                        ? AppearanceGroup.Font
+                        : owner.Font;
+                    var captionBounds = new Rectangle(bounds.X + 6, bounds.Y, bounds.Width - 12, captionHeight);
+                    DrawText(g, Text, font, IsEnabledInLayout ? owner.ForeColor : SystemColors.GrayText, captionBounds);
                 }
-                client.Offset(
-                    1 + owner.ScaleX(Padding.Left + Spacing.Left),
-                    (TextVisible ? captionHeight : 1) + owner.ScaleY(Padding.Top + Spacing.Top));
+                using (var pen = new Pen(SystemColors.ControlDark))
+                {
+                    g.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
+                }
             }
-            else if (EnableIndentsWithoutBorders == DefaultBoolean.True)
-            {
-                client.Offset(owner.ScaleX(Padding.Left), owner.ScaleY(Padding.Top));
-            }
+            Point client = ClientOrigin(origin);
             foreach (BaseLayoutItem item in Items)
             {
                 item.Paint(g, owner, client);
