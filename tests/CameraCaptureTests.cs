@@ -50,8 +50,7 @@ namespace Solrenia.Core.RDPClient.Tests
         private static ScannerControl Open(Session session, string message)
         {
             if (message != null) session.Receive(message);
-            Assert.True(Ui.WaitFor(() => Ui.OpenForm(f => f is CameraScannerForm && f.Visible) != null), "no capture form");
-            return Ui.Run(() => Ui.Find<ScannerControl>(Ui.OpenForm(f => f is CameraScannerForm && f.Visible), "ScannerControl"));
+            return Ui.CaptureForm();
         }
 
         private static T Part<T>(ScannerControl scanner, string name) where T : Control => Ui.Run(() => Ui.Find<T>(scanner, name));

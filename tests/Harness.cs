@@ -61,6 +61,13 @@ namespace Solrenia.Core.RDPClient.Tests
         public static Form OpenForm(Func<Form, bool> match) =>
             Application.OpenForms.Cast<Form>().FirstOrDefault(f => !f.IsDisposed && match(f));
 
+        /// <summary>Waits for the visible capture form and gives its ScannerControl.</summary>
+        public static Controls.ScannerControl CaptureForm()
+        {
+            Assert.True(WaitFor(() => OpenForm(f => f is Forms.CameraScannerForm && f.Visible) != null), "no capture form");
+            return Run(() => Find<Controls.ScannerControl>(OpenForm(f => f is Forms.CameraScannerForm && f.Visible), "ScannerControl"));
+        }
+
         public static T Find<T>(Control parent, string name) where T : Control =>
             (T)parent.Controls.Find(name, true).First();
 

@@ -52,8 +52,7 @@ namespace Solrenia.Core.RDPClient.Tests
                 using (var session = new Session())
                 {
                     var receiving = Task.Run(() => session.Receive(Session.Message(3)));
-                    Assert.True(Ui.WaitFor(() => Ui.OpenForm(f => f is CameraScannerForm && f.Visible) != null), "no capture form");
-                    var control = Ui.Run(() => Ui.Find<ScannerControl>(Ui.OpenForm(f => f is CameraScannerForm && f.Visible), "ScannerControl"));
+                    var control = Ui.CaptureForm();
                     Ui.Run(() => control.DeviceNameLookupEdit.EditValue = Devices(control)[0]);
                     body(session, control, receiving);
                 }
