@@ -203,13 +203,20 @@ namespace Solrenia.Core.RDPClient.Tests
                 var window = PadWindow();
                 Assert.True(Ui.WaitFor(() => Shows(pad, Prompt, font, false)), "no prompt on the pad");
 
-                // Finish with nothing signed: the pad asks for a signature, nothing is sent, and
-                // after its pause the message goes.
+                // Finish with nothing signed: the pad asks for a signature and nothing is sent; a
+                // stroke within its pause waits for the next Finish, which sends it once. After the
+                // pauses the message goes and the pad is wiped.
                 const string PleaseSign = "Please Sign before Continuing";
                 Pen(window, FinishButton);
                 Assert.True(Shows(pad, PleaseSign, Control.DefaultFont, true), "no request to sign on the pad");
                 Assert.Empty(session.Replies);
-                Assert.True(Ui.WaitFor(() => !Shows(pad, PleaseSign, Control.DefaultFont, true)));
+                Pen(window, new Point(30, 50), new Point(80, 55), new Point(130, 45));
+                Assert.Empty(session.Replies);
+                Pen(window, FinishButton);
+                Assert.Contains("\"MessageType\":10", session.WaitForReply());
+                Assert.True(Ui.WaitFor(() => !Dark(pad, new Point(2, 40))), "the pad is not wiped after the thanks");
+                Assert.False(Shows(pad, PleaseSign, Control.DefaultFont, true));
+                Assert.Single(session.Replies);
 
                 // Clear drops the strokes and wipes them off the pad.
                 Pen(window, new Point(40, 40), new Point(120, 50));
@@ -223,7 +230,7 @@ namespace Solrenia.Core.RDPClient.Tests
                 session.Receive(Session.Message(6));
                 Assert.True(Ui.WaitFor(() => form.IsDisposed && window.IsDisposed && PadWindow() == null));
                 Pen(window, FinishButton);
-                Assert.Empty(session.Replies);
+                Assert.Single(session.Replies);
             }
         }
 

@@ -354,8 +354,8 @@ namespace Topaz
         }
 
         /// <summary>
-        /// The number of pen points that fell in the hot spot since the tablet or the hot spots
-        /// were last cleared. A tap gives two points (pen down and pen up).
+        /// The number of pen points that fell in the hot spot since the tablet, the hot spots or its
+        /// side of the signature window were last cleared. A tap gives two points (pen down and pen up).
         /// </summary>
         public int KeyPadQueryHotSpot(short keyCode)
         {
@@ -378,6 +378,8 @@ namespace Topaz
 
         /// <summary>
         /// 0 drops the points inside the signature window, any other value the points outside it.
+        /// The counts of the hot spots on the cleared side go with them; a hot spot that is not
+        /// wholly inside the window counts as outside.
         /// </summary>
         public void ClearSigWindow(int inside)
         {
@@ -387,6 +389,14 @@ namespace Topaz
                 foreach (List<Point> stroke in strokes)
                 {
                     stroke.RemoveAll(point => window.Contains(point) == (inside == 0));
+                }
+
+                foreach (KeyValuePair<int, Rectangle> hotSpot in hotSpots)
+                {
+                    if (window.Contains(hotSpot.Value) == (inside == 0))
+                    {
+                        hotSpotCounts[hotSpot.Key] = 0;
+                    }
                 }
 
                 strokes.RemoveAll(stroke => stroke.Count == 0);
