@@ -11,6 +11,7 @@ using DevExpress.XtraEditors;
 using Solrenia.Core.RDPClient.Controls;
 using Solrenia.Core.RDPClient.Enums;
 using Solrenia.Core.RDPClient.Forms;
+using Solrenia.Core.RDPClient.Wrappers;
 using Xunit;
 
 namespace Solrenia.Core.RDPClient.Tests
@@ -265,7 +266,32 @@ namespace Solrenia.Core.RDPClient.Tests
                 Assert.True(Ui.WaitFor(() => picture.Image != taken), "not live again");
                 Live(scanner, false);
                 Assert.Equal(0, Count(session));
+
+                // A frame from a camera that is no longer the current one stops that camera.
+                var moniker = Ui.Run(() => ((CameraDeviceInfoWrapper)Part<LookUpEdit>(scanner, "DeviceNameLookupEdit").EditValue).VideoDevice.MonikerString);
+                var replaced = new AForge.Video.DirectShow.VideoCaptureDevice(moniker);
+                replaced.NewFrame += (AForge.Video.NewFrameEventHandler)Delegate.CreateDelegate(typeof(AForge.Video.NewFrameEventHandler), scanner,
+                    typeof(ScannerControl).GetMethod("videoDevice_SnapshotFrame", BindingFlags.NonPublic | BindingFlags.Instance));
+                replaced.Start();
+                Assert.True(Ui.WaitFor(() => !replaced.IsRunning, 5000), "the replaced camera does not stop");
                 Cancel(scanner);
+            }
+        }
+
+        [Fact]
+        public void A_control_made_with_an_image_keeps_one_set_of_editors()
+        {
+            using (new Session())
+            {
+                Ui.Run(() =>
+                {
+                    Image image = new Bitmap(imagePath);
+                    using (var scanner = new ScannerControl(ref image))
+                    {
+                        Assert.Same(scanner.NameTextEdit, scanner.Controls.Find("NameTextEdit", true).Single());
+                    }
+                    image.Dispose();
+                });
             }
         }
 
@@ -312,12 +338,7 @@ namespace Solrenia.Core.RDPClient.Tests
                 var file = Path.Combine(Path.GetTempPath(), "disc-" + Guid.NewGuid().ToString("N") + ".png");
                 using (var disc = new Bitmap(300, 200)) disc.Save(file, ImageFormat.Png);
                 Ui.Post(() => Part<SimpleButton>(scanner, "LoadFromDiscSimpleButton").PerformClick());
-                Form dialog = null;
-                for (var i = 0; i < 100 && dialog == null; i++, Thread.Sleep(100))
-                {
-                    dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Open");
-                }
-                Assert.NotNull(dialog);
+                var dialog = Ui.FileDialog();
                 dialog.Invoke(new Action(() =>
                 {
                     dialog.Controls.OfType<ComboBox>().Single(c => c.Text == "").Text = file;

@@ -68,6 +68,18 @@ namespace Solrenia.Core.RDPClient.Tests
             return Run(() => Find<Controls.ScannerControl>(OpenForm(f => f is Forms.CameraScannerForm && f.Visible), "ScannerControl"));
         }
 
+        /// <summary>Waits for the file dialog ("Open"), which runs on a thread of its own.</summary>
+        public static Form FileDialog()
+        {
+            Form dialog = null;
+            for (var i = 0; i < 100 && dialog == null; i++, Thread.Sleep(100))
+            {
+                dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Open");
+            }
+            Assert.NotNull(dialog);
+            return dialog;
+        }
+
         public static T Find<T>(Control parent, string name) where T : Control =>
             (T)parent.Controls.Find(name, true).First();
 

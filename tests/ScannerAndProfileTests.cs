@@ -138,6 +138,14 @@ namespace Solrenia.Core.RDPClient.Tests
                 Assert.Equal(ScannerTypeEnum.WiaScanner, profile.CameraScannerSetting.ScannerType);
                 Assert.Same(profile, Ui.Run(() => control.ProfileLookUpEdit.EditValue));
 
+                // Load from disc, cancelled with the scanner chosen, leaves the form as it was.
+                var loaded = new System.Threading.ManualResetEventSlim();
+                Ui.Post(() => { control.LoadFromDiscSimpleButton.PerformClick(); loaded.Set(); });
+                var dialog = Ui.FileDialog();
+                dialog.Invoke(new Action(() => dialog.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick()));
+                Assert.True(loaded.Wait(5000), "the cancelled load failed");
+                Assert.True(Ui.Run(() => control.ScanButton.Enabled && control.SaveButton.Enabled && control.CameraMode != CameraModeEnum.Initialising));
+
                 Ui.Run(() => control.ScanButton.PerformClick());
                 Assert.Equal(new Size(120, 80), Ui.Run(() => control.PictureEdit.Image?.Size));
                 Assert.True(Ui.Run(() => control.RotateLeftButton.Enabled && control.RotateRightButton.Enabled));
@@ -193,8 +201,13 @@ namespace Solrenia.Core.RDPClient.Tests
                 var second = Ui.Run(() => control.CurrentProfile);
                 Assert.NotEqual(first.Oid, second.Oid);
 
+                // Another profile set on the editor replaces the one shown, also for the edits.
                 var form = OpenProfileForm(control.ShowProfileButton);
+                var shown = Ui.Run(() => Editor(form).CameraScannerProfile);
+                var other = Ui.Run(() => Editor(form).CameraScannerProfile = shown.Session.GetObjectByKey<CameraScannerProfile>(first.Oid));
                 Ui.Run(() => Editor(form).ProfileNameTextEdit.Text = "Changed");
+                Assert.Equal("Changed", other.ProfileName);
+                Assert.Equal("New Stand-in Scanner Profile", shown.ProfileName);
                 Click(form, "CancelProfileButton");
                 Assert.Equal("New Stand-in Scanner Profile", Stored(second.Oid).ProfileName);
                 Assert.Equal("New Stand-in Scanner Profile", Ui.Run(() => control.CurrentProfile.ProfileName));

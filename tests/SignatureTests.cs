@@ -235,6 +235,42 @@ namespace Solrenia.Core.RDPClient.Tests
         }
 
         [Fact]
+        public void The_prompt_lines_go_one_below_the_other_and_setup_ends_when_no_pad_takes_them()
+        {
+            Pad("11");
+            var font = new Font("Courier New", 6, FontStyle.Regular, GraphicsUnit.Pixel);
+            var form = Ui.Run(() => new SignatureControlForm(SignaturePadTypeEnum.T_LBK462_HSB_R));
+            Ui.Run(() =>
+            {
+                form.signatureCaptureControl.TextFont = (Font)font.Clone();
+                form.signatureCaptureControl.FinishScreenText = "Sign" + Environment.NewLine + "Here";
+                form.signatureCaptureControl.StartCapture();
+            });
+            var pad = PadOf(form);
+            // The second line shows as ink between the first line and the signature box.
+            Func<bool> secondLine = () =>
+            {
+                using (Bitmap lcd = Lcd(pad))
+                {
+                    return Enumerable.Range(80, 80).Any(x => Enumerable.Range(13, 9).Any(y => lcd.GetPixel(x, y).GetBrightness() < 0.5f));
+                }
+            };
+            Assert.True(Ui.WaitFor(() => Shows(pad, "Sign", font, false) && secondLine()), "the prompt lines do not show");
+            Ui.Run(() => form.Dispose());
+
+            Pad(null);
+            form = Ui.Run(() => new SignatureControlForm(SignaturePadTypeEnum.T_LBK462_HSB_R));
+            var setUp = new System.Threading.ManualResetEventSlim();
+            Ui.Run(() =>
+            {
+                form.signatureCaptureControl.SetupComplete += setUp.Set;
+                form.signatureCaptureControl.StartCapture();
+            });
+            Assert.True(setUp.Wait(10000), "the setup does not end");
+            Ui.Run(() => form.Dispose());
+        }
+
+        [Fact]
         public void The_test_items_open_the_pad_form_as_a_dialog_that_sends_nothing_and_the_battery_row_shows_for_model_58()
         {
             Pad("58", "37");

@@ -20,8 +20,9 @@ namespace Solrenia.Core.RDPClient.Controls
                 this._cameraScannerProfile = value;
                 if (this.ProfileCollection.Session != null && this.ProfileCollection.Count > 0)
                 {
+                    // The collection holds only the profile shown, which the new one replaces.
                     var list = (global::System.Collections.IList)this.ProfileCollection;
-                    this.ProfileCollection = (global::DevExpress.Xpo.XPCollection)list;
+                    this.ProfileCollection.Remove(list[0]);
                 }
 
                 if (value != null)

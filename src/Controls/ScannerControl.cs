@@ -228,13 +228,11 @@ namespace Solrenia.Core.RDPClient.Controls
     }
 
     /// <summary>
-    /// InitializeComponent has already run in the chained constructor and runs again here. The
-    /// image passed in decides, on parent load, whether the control starts in DisplayingLoadedImage
-    /// mode.
+    /// InitializeComponent has already run in the chained constructor. The image passed in
+    /// decides, on parent load, whether the control starts in DisplayingLoadedImage mode.
     /// </summary>
     public ScannerControl(ref Image img): this()
     {
-      InitializeComponent();
       Image = img;
     }
 
@@ -368,6 +366,7 @@ namespace Solrenia.Core.RDPClient.Controls
       var bitmap = new Bitmap(PictureEdit.Width, PictureEdit.Height, PixelFormat.Format24bppRgb);
       PictureEdit.DrawToBitmap(bitmap, PictureEdit.DisplayRectangle);
       var temp = bitmap.Clone(vi.PictureScreenBounds, PixelFormat.Format24bppRgb);
+      bitmap.Dispose();
       using (var ms = new MemoryStream())
       {
         temp.Save(ms, ImageFormat.Jpeg);
@@ -427,24 +426,24 @@ namespace Solrenia.Core.RDPClient.Controls
             case PictureSizeMode.Zoom:
             case PictureSizeMode.Squeeze:
               {
-                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / edit.Image.Size.Width);
+                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width);
                 currentZoomHeight = currentZoomWidth;
                 break;
               }
             case PictureSizeMode.Stretch:
               {
-                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / edit.Image.Size.Width);
-                currentZoomHeight = Convert.ToDouble(vi.PictureScreenBounds.Height / edit.Image.Size.Height);
+                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width);
+                currentZoomHeight = Convert.ToDouble(vi.PictureScreenBounds.Height / (double)edit.Image.Size.Height);
               }
               break;
             case PictureSizeMode.StretchHorizontal:
               {
-                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / edit.Image.Size.Width);
+                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width);
                 break;
               }
             case PictureSizeMode.StretchVertical:
               {
-                currentZoomHeight = Convert.ToDouble(vi.PictureScreenBounds.Height / edit.Image.Size.Height);
+                currentZoomHeight = Convert.ToDouble(vi.PictureScreenBounds.Height / (double)edit.Image.Size.Height);
                 currentZoomWidth = currentZoomHeight;
                 break;
               }
@@ -510,7 +509,7 @@ namespace Solrenia.Core.RDPClient.Controls
       if (selectedImageRectangle.Size.Width <= 0 || selectedImageRectangle.Size.Height <= 0) { return; }
       try
       {
-        var sourceBmp = new Bitmap(sourceImage);
+        using var sourceBmp = new Bitmap(sourceImage);
         if (selectedImageRectangle.IntersectsWith(new Rectangle(0, 0, sourceBmp.Width, sourceBmp.Height)))
         {
           PictureEdit.Image = sourceBmp.Clone(selectedImageRectangle, sourceBmp.PixelFormat);
@@ -640,7 +639,7 @@ namespace Solrenia.Core.RDPClient.Controls
     /// </summary>
     private void DelayEnableDisableControls(int milliseconds, bool enable)
     {
-      var tmr = new System.Windows.Forms.Timer();
+      using var tmr = new System.Windows.Forms.Timer();
       if (milliseconds == 0 || milliseconds < 0) return;
       tmr.Interval = milliseconds;
 
@@ -820,10 +819,11 @@ namespace Solrenia.Core.RDPClient.Controls
       }
       else
       {
-        // When the dialog is cancelled, the camera restarts if it is not already monitoring.
+        // When the dialog is cancelled with a camera chosen, the camera restarts if it is not
+        // already monitoring.
         restartCameraMonitoring = true;
       }
-      if (restartCameraMonitoring && CameraMode != CameraModeEnum.Monitoring)
+      if (restartCameraMonitoring && CameraMode != CameraModeEnum.Monitoring && DeviceNameLookupEdit.EditValue is CameraDeviceInfoWrapper)
       {
         StartCameraMonitoring();
       }
@@ -1065,7 +1065,7 @@ namespace Solrenia.Core.RDPClient.Controls
         }
         if (CameraMode != CameraModeEnum.Monitoring && CameraMode != CameraModeEnum.Initialising && lasso != Rectangle.Empty)
         {
-          e.Graphics.DrawRectangle(new Pen(Color.Red), lasso);
+          e.Graphics.DrawRectangle(Pens.Red, lasso);
         }
       }
       catch (Exception)
@@ -1179,9 +1179,11 @@ namespace Solrenia.Core.RDPClient.Controls
         RotateLeftButton.Enabled = true;
         RotateRightButton.Enabled = true;
       }
-      catch (Exception)
+      catch (Exception ex)
       {
-        //Just swallow
+        // The unprocessed image is kept, so the capture is not lost.
+        Log.Error(ex, "Error processing the captured image");
+        PictureEdit.Image ??= img;
       }
     }
 
@@ -1318,7 +1320,7 @@ namespace Solrenia.Core.RDPClient.Controls
       {
         if (CameraMode != CameraModeEnum.DisplayingLoadedImage)
         {
-          CurrentProfile.Zoom = (int)(ZoomTrackBarControl.EditValue);
+          CurrentProfile.Zoom = Convert.ToInt32(ZoomTrackBarControl.EditValue);
           if (_hScroll != null)
           {
             CurrentProfile.Hpos = _hScroll.Value;
@@ -1550,7 +1552,7 @@ namespace Solrenia.Core.RDPClient.Controls
       var newHeight = (int)Math.Round(image.Height * ratio);
 
       Bitmap newImage = new Bitmap(newWidth, newHeight);
-      Graphics.FromImage(newImage).DrawImage(image, 0, 0, newWidth, newHeight);
+      using (var graphics = Graphics.FromImage(newImage)) graphics.DrawImage(image, 0, 0, newWidth, newHeight);
       return newImage;
     }
 
@@ -1798,12 +1800,13 @@ namespace Solrenia.Core.RDPClient.Controls
         try
         {
           // A frame from a device that is no longer the current one comes from a device that was
-          // replaced. That device is stopped here and its frame is still shown.
+          // replaced. That device is asked to stop (this is its own capture thread, which cannot
+          // wait for itself) and its frame is still shown.
           if (sender != videoDevice)
           {
             var d = (AForge.Video.DirectShow.VideoCaptureDevice)sender;
-            StopCameraMonitoring(ref d);
-            sender = d;
+            d.NewFrame -= this.videoDevice_SnapshotFrame;
+            d.SignalToStop();
           }
 
           // The frame is cloned because the library reuses or disposes its frame once this handler

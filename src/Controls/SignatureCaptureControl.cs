@@ -133,12 +133,12 @@ namespace Solrenia.Core.RDPClient.Controls
             }
         }
 
-        [DefaultValue(5)]
+        [DefaultValue(0)]
         [Category("Initial Screen")]
         public int LineSpacing { get; set; }
 
         [Category("Signature Screen")]
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool ShowHeader
         {
             get
@@ -333,35 +333,38 @@ namespace Solrenia.Core.RDPClient.Controls
                 if (SigPlusNET is object)
                     SigPlusNET.KeyPadClearHotSpotList();
 
-                // For each line in the message put it on the lcd
+                // For each line in the message put it on the lcd, one below the other
+                int yLocation = 5;
                 foreach (string line in Regex.Split(FinishScreenText, Environment.NewLine))
                 {
                     if (line.Length == 0)
                     {
-                        break;
+                        continue;
                     }
 
                     int width = SigPlusNET?.LCDStringWidth(TextFont, line) ?? 0;
                     int height = SigPlusNET?.LCDStringHeight(TextFont, line) ?? 0;
 
                     using Bitmap tempImage = new(width + 2, height + 2, PixelFormat.Format32bppArgb);
-                    int yLocation = 5;
-                    // Retries until the pad accepts the write. With no pad instance the ?. yields
-                    // null, the comparison with false is false, and the loop ends.
+                    // Retries every 100 ms, at most 10 times, until the pad accepts the write. With
+                    // no pad instance the ?. yields null, the comparison with false is false, and
+                    // the loop ends.
+                    int attempts = 0;
                     while (SigPlusNET?.LCDWriteString(
                         0,
                         2,
                         (lcdSize.Width - SigPlusNET.LCDStringWidth(TextFont, line)) / 2,
                         yLocation,
                         TextFont,
-                        line) == false) ;
+                        line) == false && ++attempts < 10)
+                        Thread.Sleep(100);
 
                     yLocation += tempImage.Height + LineSpacing;
                 }
 
                 using (Bitmap tempImage = new(lcdSize.Width, lcdSize.Height, PixelFormat.Format32bppArgb))
                 {
-                    Graphics graphics = Graphics.FromImage(tempImage);
+                    using Graphics graphics = Graphics.FromImage(tempImage);
                     SizeF size1 = graphics.MeasureString(ClearButtonText, TextFont);
                     SizeF size2 = graphics.MeasureString(FinishButtonText, TextFont);
                     // Both buttons share one size: the wider and taller of the two captions plus
@@ -371,7 +374,7 @@ namespace Solrenia.Core.RDPClient.Controls
 
                     using (Bitmap tempImage2 = new((int)width, (int)height, PixelFormat.Format32bppArgb))
                     {
-                        Graphics graphics2 = Graphics.FromImage(tempImage2);
+                        using Graphics graphics2 = Graphics.FromImage(tempImage2);
                         graphics2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
                         graphics2.FillRectangle(Brushes.White, new Rectangle(0, 0, tempImage2.Width, tempImage2.Height));
                         graphics2.FillRoundedRectangle(Brushes.Black, new Rectangle(1, 1, tempImage2.Width - 2, tempImage2.Height - 2), 5);
@@ -389,7 +392,7 @@ namespace Solrenia.Core.RDPClient.Controls
                         // LCD and a 50-pixel button, X = 185.
                         int X = (int)(lcdSize.Width - width - 5);
 
-                        Graphics graphics2 = Graphics.FromImage(tempImage2);
+                        using Graphics graphics2 = Graphics.FromImage(tempImage2);
                         graphics2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
                         graphics2.FillRectangle(Brushes.White, new Rectangle(0, 0, tempImage2.Width, tempImage2.Height));
                         graphics2.FillRoundedRectangle(Brushes.Black, new Rectangle(1, 1, tempImage2.Width - 2, tempImage2.Height - 2), 5);
@@ -406,7 +409,7 @@ namespace Solrenia.Core.RDPClient.Controls
                 // 23).
                 using (Bitmap tempImage = new(lcdSize.Width - 4, lcdSize.Height - 23, PixelFormat.Format32bppArgb))
                 {
-                    Graphics graphics = Graphics.FromImage(tempImage);
+                    using Graphics graphics = Graphics.FromImage(tempImage);
                     graphics.FillRectangle(Brushes.White, 0, 0, tempImage.Width, tempImage.Height);
                     graphics.DrawRectangle(Pens.Black, 1, 1, tempImage.Width - 2, tempImage.Height - 2);
                     if (SigPlusNET is object)
@@ -483,7 +486,7 @@ namespace Solrenia.Core.RDPClient.Controls
             {
                 SigPlusNET.SetTabletState(0);
                 SigPlusNET.LCDClear();
-                SigPlusNET.LCDRefresh((byte)0, 0, 0, lcdSize.Height, lcdSize.Width);
+                SigPlusNET.LCDRefresh((byte)0, 0, 0, lcdSize.Width, lcdSize.Height);
                 SigPlusNET.PenUp -= new EventHandler(SigPlusNET1_PenUp);
                 SigPlusNET.Click -= new EventHandler(SigPlusNET1_Click);
                 SignatureTextEdit.EditValueChanged -= new EventHandler(SignatureTextEdit_EditValueChanged);
@@ -574,7 +577,7 @@ namespace Solrenia.Core.RDPClient.Controls
                 // Toggling the tablet off and on applies the defaults just written.
                 SigPlusNET?.SetTabletState(0);
                 SigPlusNET?.SetTabletState(1);
-                SigPlusNET?.LCDRefresh(0, 0, 0, lcdSize.Height, lcdSize.Width);
+                SigPlusNET?.LCDRefresh(0, 0, 0, lcdSize.Width, lcdSize.Height);
                 if (SigPlusNET is object)
                     SigPlusNET.SetTranslateBitmapEnable(false);
                 if (SplashLogo is object)
@@ -603,7 +606,11 @@ namespace Solrenia.Core.RDPClient.Controls
             {
                 XtraMessageBox.Show("Error Resetting Signature Pad please wait a few seconds and try again.", "Error");
                 sigPlusNET.Dispose();
-                sigPlusNET = new Topaz.SigPlusNET();
+                // Through the property, so the new pad gets the Click and PenUp handlers, and into
+                // the layout in place of the old one.
+                SigPlusNET = new Topaz.SigPlusNET();
+                LayoutControl1.Controls.Add(SigPlusNET);
+                LayoutControlItemSignatureBox.Control = SigPlusNET;
             }
         }
 
@@ -627,7 +634,7 @@ namespace Solrenia.Core.RDPClient.Controls
                 {
                     SigPlusNET?.ClearSigWindow(0);
                     using Bitmap tempImage = new(lcdSize.Width - 4, lcdSize.Height - 23, PixelFormat.Format32bppArgb);
-                    Graphics graphics = Graphics.FromImage(tempImage);
+                    using Graphics graphics = Graphics.FromImage(tempImage);
                     graphics.FillRectangle(Brushes.White, 0, 0, tempImage.Width, tempImage.Height);
                     graphics.DrawRectangle(Pens.Black, 1, 1, tempImage.Width - 2, tempImage.Height - 2);
                     SigPlusNET?.LCDSendGraphic(0, 2, 1, 23, tempImage);
@@ -658,7 +665,7 @@ namespace Solrenia.Core.RDPClient.Controls
                         int height = SigPlusNET.LCDStringHeight(DefaultFont, STR_SignatureComplete) + 20;
 
                         using Bitmap tempImage = new(width, height, PixelFormat.Format32bppArgb);
-                        Graphics graphics = Graphics.FromImage(tempImage);
+                        using Graphics graphics = Graphics.FromImage(tempImage);
                         graphics.FillRectangle(Brushes.Black, new Rectangle(0, 0, width, height));
                         graphics.DrawString(STR_SignatureComplete, DefaultFont, Brushes.White, 10, 10);
                         SigPlusNET?.LCDSendGraphic(0, 2, (LCDSize.Width - width) / 2, (LCDSize.Height - height) / 2, tempImage);
@@ -691,7 +698,7 @@ namespace Solrenia.Core.RDPClient.Controls
                         int height = SigPlusNET.LCDStringHeight(DefaultFont, STR_PleaseSignBeforeContinuing) + 10;
 
                         using Bitmap tempImage = new(width, height, PixelFormat.Format32bppArgb);
-                        Graphics graphics = Graphics.FromImage(tempImage);
+                        using Graphics graphics = Graphics.FromImage(tempImage);
                         graphics.FillRectangle(Brushes.Black, new Rectangle(0, 0, width, height));
                         graphics.DrawString(STR_PleaseSignBeforeContinuing, DefaultFont, Brushes.White, 5, 5);
                         // Centred in the area below the 24-pixel button strip. For a 64-pixel-high
@@ -712,7 +719,6 @@ namespace Solrenia.Core.RDPClient.Controls
                             {
                                 BackLightOff();
                             }
-                            BackLightOff();
                             ControlProcessingComplete?.Invoke(this, new EventArgs());
                         }).BeginInvoke(null, null);
                     }

@@ -199,6 +199,7 @@ namespace Solrenia.Core.RDPClient.Data
             // Null dates are stored and restored as null.
             this.expiryDate = (DateTime?)info.GetValue("expiryDate", typeof(DateTime?));
             this.iDExpiryType = (PeriodTypeEnum?)info.GetValue("iDExpiryType", typeof(PeriodTypeEnum?));
+            this.iDExpiryPeriod = info.GetInt32("iDExpiryPeriod");
             this.messageType = (MessageTypeEnum)info.GetValue("messageType", typeof(MessageTypeEnum));
             this.takenDate = (DateTime?)info.GetValue("takenDate", typeof(DateTime?));
             this.signaturePadType = (SignaturePadTypeEnum?)info.GetValue("signaturePadType", typeof(SignaturePadTypeEnum?));
@@ -220,6 +221,7 @@ namespace Solrenia.Core.RDPClient.Data
             info.AddValue("driverName", this.driverName);
             info.AddValue("expiryDate", this.expiryDate);
             info.AddValue("iDExpiryType", this.iDExpiryType);
+            info.AddValue("iDExpiryPeriod", this.iDExpiryPeriod);
             info.AddValue("messageType", this.messageType);
             info.AddValue("takenDate", this.takenDate);
             info.AddValue("signaturePadType", this.signaturePadType);

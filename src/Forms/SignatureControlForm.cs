@@ -23,10 +23,8 @@ namespace Solrenia.Core.RDPClient.Forms
                 this.signatureCaptureControl.SignaturePadType = (SignaturePadTypeEnum)signaturePadType;
             }
 
-            // Sizes the form to the control, 661 by 314 as designed; Width and Height set the
-            // outer size.
-            this.Width = this.signatureCaptureControl.Size.Width;
-            this.Height = this.signatureCaptureControl.Size.Height;
+            // Sizes the form's client area to the control, 661 by 314 as designed.
+            this.ClientSize = this.signatureCaptureControl.Size;
         }
     }
 }

@@ -128,8 +128,6 @@ namespace AForge.Video.DirectShow
                 lock (sync)
                 {
                     if (thread == null) return false;
-                    // Asked from a frame handler after a stop was signalled: the thread is about to end.
-                    if (thread == Thread.CurrentThread) return !stopEvent.WaitOne(0);
                     if (thread.Join(0))
                     {
                         Free();

@@ -280,7 +280,7 @@ namespace Topaz
 
         /// <summary>
         /// Writes black text with its top-left corner at (x, y). Destination and mode are accepted
-        /// as given; everything lands on the visible LCD.
+        /// as given; everything lands on the visible LCD. False when no pad is connected to take it.
         /// </summary>
         public bool LCDWriteString(int destination, int mode, int x, int y, Font font, string text)
         {
@@ -292,6 +292,11 @@ namespace Topaz
             if (text == null)
             {
                 throw new ArgumentNullException(nameof(text));
+            }
+
+            if (!connected)
+            {
+                return false;
             }
 
             DrawOnLcd(graphics =>
