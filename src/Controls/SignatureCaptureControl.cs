@@ -593,7 +593,7 @@ namespace Solrenia.Core.RDPClient.Controls
                             // Wait until the logo is displayed
                             Thread.Sleep(3000);
                             if (SigPlusNET is object)
-                                SigPlusNET.LCDRefresh(0, 0, 0, lcdSize.Height, lcdSize.Width);
+                                SigPlusNET.LCDRefresh(0, 0, 0, lcdSize.Width, lcdSize.Height);
                             DoSignatureSetup();
                         }).BeginInvoke(null, null);
                     }
