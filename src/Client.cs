@@ -78,10 +78,9 @@ public class Client
         entryPoints = entry;
 
         info[0].name = ChannelName;
-        Win32.WtsApi32.ChannelOptions options = Win32.WtsApi32.ChannelOptions.EncryptRDP |
+        info[0].options = Win32.WtsApi32.ChannelOptions.EncryptRDP |
                      Win32.WtsApi32.ChannelOptions.PriorityHigh |
                      Win32.WtsApi32.ChannelOptions.CompressRDP;
-        info[0].options = options;
         // The delegates passed here are static fields so they are not collected while native code
         // still holds them.
         Win32.WtsApi32.ChannelReturnCodes returnCode =
@@ -148,14 +147,14 @@ public class Client
                     compressStream.Position = 0;
                     // Wire format is a 4-byte length in machine byte order followed by the gzip
                     // bytes; e.g. 300 compressed bytes go out as 304 bytes.
-                    byte[]? json = compressStream.ToArray();
-                    List<Byte>? send = new List<Byte>(json.ToArray());
+                    byte[] data = compressStream.ToArray();
+                    List<byte> send = new List<byte>(data);
                     send.InsertRange(0, BitConverter.GetBytes(send.Count));
 
-                    json = send.ToArray();
+                    data = send.ToArray();
 
                     // OpenChannel is zero until the Connected event opens the channel.
-                    entryPoints.VirtualChannelWrite.Invoke(OpenChannel, json, (uint)json.Length, null);
+                    entryPoints.VirtualChannelWrite.Invoke(OpenChannel, data, (uint)data.Length, null);
                 }
             }
             return true;

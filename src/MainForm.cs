@@ -60,7 +60,6 @@ namespace Solrenia.Core.RDPClient
 
             // Get the version information of the executing assembly
             FileVersionInfo assemblyInfo = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
-            string version = assemblyInfo.FileVersion;
 
             // Update UI elements with the version information
             versionInfoBarStatic.Caption = "Version: " + assemblyInfo.FileVersion;
@@ -259,9 +258,9 @@ namespace Solrenia.Core.RDPClient
         /// <summary>
         /// Handles the completion of a signature capture.
         /// </summary>
-        /// <param name="seender">The sender of the event.</param>
+        /// <param name="sender">The sender of the event.</param>
         /// <param name="signatureString">The captured signature.</param>
-        private void SignatureCaptureControl_SignatureComplete(object seender, string signatureString)
+        private void SignatureCaptureControl_SignatureComplete(object sender, string signatureString)
         {
             // The signature string is sent as UTF-8 bytes.
             Client.SendMessage(new ToServerMessage

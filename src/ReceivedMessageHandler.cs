@@ -56,18 +56,15 @@ namespace Solrenia.Core.RDPClient
                     ms.Write(_bytes, 0, _bytes.Length);
                     ms.Position = 0;
 
-                    using (GZipStream decompressedstream = new GZipStream(ms, CompressionMode.Decompress))
+                    using (GZipStream decompressedStream = new GZipStream(ms, CompressionMode.Decompress))
                     {
-                        ToClientMessage m = JsonSerializer.Deserialize<ToClientMessage>(decompressedstream);
-
-                        ms.Close();
-                        decompressedstream.Close();
+                        ToClientMessage message = JsonSerializer.Deserialize<ToClientMessage>(decompressedStream);
 
                         // Messages for another workstation are dropped without notice; host names
                         // are compared ignoring case.
-                        if (m.ClientName.ToUpper() == Dns.GetHostName().ToUpper())
+                        if (message.ClientName.ToUpper() == Dns.GetHostName().ToUpper())
                         {
-                            MainForm.StaticMainForm.DataReceived(m);
+                            MainForm.StaticMainForm.DataReceived(message);
                         }
                     }
                 }
