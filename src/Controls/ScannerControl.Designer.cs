@@ -656,9 +656,9 @@ namespace Solrenia.Core.RDPClient.Controls
       this.PictureEdit.StyleController = this.MainLayoutControl;
       this.PictureEdit.TabIndex = 25;
       this.PictureEdit.Paint += new System.Windows.Forms.PaintEventHandler(this.PictureEdit_Paint);
-      this.PictureEdit.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureEdit1_MouseDown);
-      this.PictureEdit.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pictureEdit1_MouseMove);
-      this.PictureEdit.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pictureEdit1_MouseUp);
+      this.PictureEdit.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PictureEdit_MouseDown);
+      this.PictureEdit.MouseMove += new System.Windows.Forms.MouseEventHandler(this.PictureEdit_MouseMove);
+      this.PictureEdit.MouseUp += new System.Windows.Forms.MouseEventHandler(this.PictureEdit_MouseUp);
       // 
       // DeviceNameLookupEdit
       // 

@@ -49,7 +49,7 @@ namespace Solrenia.Core.RDPClient.Controls
     private readonly BindingList<int> frameRateList = new BindingList<int>();
     private DevExpress.XtraEditors.HScrollBar __hScroll;
     private Rectangle lasso = Rectangle.Empty;
-    private readonly Font mon_font = new Font(new FontFamily("Calibri"), 42);
+    private readonly Font monitoringFont = new Font(new FontFamily("Calibri"), 42);
     private Point mouseDownPoint = Point.Empty;
     private BindingList<Size> resolutionsList = new BindingList<Size>();
     private const string wiaFormatBMP = "{B96B3CAB-0728-11D3-9D7B-0000F81EF32E}";
@@ -61,7 +61,7 @@ namespace Solrenia.Core.RDPClient.Controls
     private WIA.Item _item;
     private DevExpress.Xpo.UnitOfWork _uow;
     private Control _parent;
-    private readonly Color tc = CommonColors.GetWarningColor(DevExpress.LookAndFeel.UserLookAndFeel.Default.ActiveLookAndFeel);
+    private readonly Color warningColor = CommonColors.GetWarningColor(DevExpress.LookAndFeel.UserLookAndFeel.Default.ActiveLookAndFeel);
     private DateTime time = DateTime.Now;
     private AForge.Video.DirectShow.VideoCapabilities[] videoCapabilities;
     private AForge.Video.DirectShow.FilterInfoCollection videoDevices;
@@ -183,7 +183,7 @@ namespace Solrenia.Core.RDPClient.Controls
       myTimer.Tick += this.MyTimer_Tick;
       this.renderImage = new RenderImageDelegate(this.SetImage);
       this.grabImage = new RenderImageDelegate(this.DoScreenGrab);
-      this.brush = new SolidBrush(this.tc);
+      this.brush = new SolidBrush(this.warningColor);
       this._uow = new UnitOfWork();
       try
       {
@@ -293,15 +293,15 @@ namespace Solrenia.Core.RDPClient.Controls
 
       foreach (var device in DirectShowLib.DsDevice.GetDevicesOfCat(AForge.Video.DirectShow.FilterCategory.VideoInputDevice))
       {
-        if (DeviceNameLookupEdit.EditValue is CameraDeviceInfoWrapper && device.Name == ((AForge.Video.DirectShow.FilterInfo)(DeviceNameLookupEdit.EditValue as CameraDeviceInfoWrapper).VideoDevice).Name)
+        if (DeviceNameLookupEdit.EditValue is CameraDeviceInfoWrapper && device.Name == (DeviceNameLookupEdit.EditValue as CameraDeviceInfoWrapper).VideoDevice.Name)
         {
 
-          object temp;
+          object baseFilter;
           var iid_iBaseFilter = new Guid("56a86895-0ad4-11ce-b03a-0020af0ba770");
 
-          device.Mon.BindToObject(null, null, ref iid_iBaseFilter, out temp);
+          device.Mon.BindToObject(null, null, ref iid_iBaseFilter, out baseFilter);
 
-          if (temp is DirectShowLib.IAMVideoProcAmp)
+          if (baseFilter is DirectShowLib.IAMVideoProcAmp)
           {
             videoDevice.DisplayPropertyPage(this.Handle);
           }
@@ -321,9 +321,9 @@ namespace Solrenia.Core.RDPClient.Controls
     {
       if (CameraMode == CameraModeEnum.Initialising)
       {
-        var ss = _uow.FindObject<SystemSettings>((CriteriaOperator)null);
-        if (ss == null) ss = new SystemSettings(_uow);
-        ss.LastUsedDevice = String.Empty;
+        var systemSettings = _uow.FindObject<SystemSettings>((CriteriaOperator)null);
+        if (systemSettings == null) systemSettings = new SystemSettings(_uow);
+        systemSettings.LastUsedDevice = String.Empty;
         _uow.CommitChanges();
       }
       Cancelled?.Invoke(this, e);
@@ -351,12 +351,12 @@ namespace Solrenia.Core.RDPClient.Controls
       // The PictureEdit view info is not public, so it is found through reflection.
       // PictureScreenBounds is the on-screen rectangle of the picture at the current zoom and
       // scroll. Clipping to it keeps only the visible part of the video.
-      var _propInfo = PictureEdit.GetType().GetProperties(BindingFlags.NonPublic | BindingFlags.Instance);
-      foreach (var _pi in _propInfo)
+      var properties = PictureEdit.GetType().GetProperties(BindingFlags.NonPublic | BindingFlags.Instance);
+      foreach (var property in properties)
       {
-        if (_pi.Name == "ViewInfo" && _pi.PropertyType == typeof(DevExpress.XtraEditors.ViewInfo.PictureEditViewInfo))
+        if (property.Name == "ViewInfo" && property.PropertyType == typeof(DevExpress.XtraEditors.ViewInfo.PictureEditViewInfo))
         {
-          vi = (DevExpress.XtraEditors.ViewInfo.PictureEditViewInfo)_pi.GetValue(PictureEdit, null);
+          vi = (DevExpress.XtraEditors.ViewInfo.PictureEditViewInfo)property.GetValue(PictureEdit, null);
         }
       }
 
@@ -365,21 +365,16 @@ namespace Solrenia.Core.RDPClient.Controls
       // image of about 768x432.
       var bitmap = new Bitmap(PictureEdit.Width, PictureEdit.Height, PixelFormat.Format24bppRgb);
       PictureEdit.DrawToBitmap(bitmap, PictureEdit.DisplayRectangle);
-      var temp = bitmap.Clone(vi.PictureScreenBounds, PixelFormat.Format24bppRgb);
+      var visibleImage = bitmap.Clone(vi.PictureScreenBounds, PixelFormat.Format24bppRgb);
       bitmap.Dispose();
-      using (var ms = new MemoryStream())
-      {
-        temp.Save(ms, ImageFormat.Jpeg);
-        var bytes = ms.Length;
-      }
 
-      // The frame bitmap is disposed because the rendered copy in temp replaces it.
+      // The frame bitmap is disposed because the rendered copy in visibleImage replaces it.
       if (image != null) image.Dispose();
 
       // The image is cleared before PostProcess so the control does not hold the disposed frame.
       // PostProcess then sets the final image, which is copied into Image.
       PictureEdit.Image = null;
-      PostProcess(ref temp);
+      PostProcess(ref visibleImage);
       Image = PictureEdit.Image;
 
     }
@@ -416,7 +411,7 @@ namespace Solrenia.Core.RDPClient.Controls
         // except in Squeeze mode. Otherwise the scale comes from the size mode.
         if (ZoomPercentChanged && edit.Properties.SizeMode != PictureSizeMode.Squeeze)
         {
-          currentZoomWidth = (Convert.ToDouble(edit.Properties.ZoomPercent) / 100);
+          currentZoomWidth = edit.Properties.ZoomPercent / 100;
           currentZoomHeight = currentZoomWidth;
         }
         else
@@ -426,24 +421,24 @@ namespace Solrenia.Core.RDPClient.Controls
             case PictureSizeMode.Zoom:
             case PictureSizeMode.Squeeze:
               {
-                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width);
+                currentZoomWidth = vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width;
                 currentZoomHeight = currentZoomWidth;
                 break;
               }
             case PictureSizeMode.Stretch:
               {
-                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width);
-                currentZoomHeight = Convert.ToDouble(vi.PictureScreenBounds.Height / (double)edit.Image.Size.Height);
+                currentZoomWidth = vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width;
+                currentZoomHeight = vi.PictureScreenBounds.Height / (double)edit.Image.Size.Height;
               }
               break;
             case PictureSizeMode.StretchHorizontal:
               {
-                currentZoomWidth = Convert.ToDouble(vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width);
+                currentZoomWidth = vi.PictureScreenBounds.Width / (double)edit.Image.Size.Width;
                 break;
               }
             case PictureSizeMode.StretchVertical:
               {
-                currentZoomHeight = Convert.ToDouble(vi.PictureScreenBounds.Height / (double)edit.Image.Size.Height);
+                currentZoomHeight = vi.PictureScreenBounds.Height / (double)edit.Image.Size.Height;
                 currentZoomWidth = currentZoomHeight;
                 break;
               }
@@ -488,15 +483,15 @@ namespace Solrenia.Core.RDPClient.Controls
 
     private CameraScannerProfile CreateProfile(CameraScannerSetting scannerSettings)
     {
-      var csp = new CameraScannerProfile(_uow);
+      var profile = new CameraScannerProfile(_uow);
 
-      csp.ProfileName = $"New {scannerSettings.Name} Profile";
-      csp.CameraScannerSetting = scannerSettings;
-      csp.IsDefault = false;
+      profile.ProfileName = $"New {scannerSettings.Name} Profile";
+      profile.CameraScannerSetting = scannerSettings;
+      profile.IsDefault = false;
 
       _uow.CommitChanges();
 
-      return csp;
+      return profile;
     }
 
     /// <summary>
@@ -553,13 +548,12 @@ namespace Solrenia.Core.RDPClient.Controls
           bitmap?.Dispose();
 
           ShowHideRecaptureTileItem(false);
-          var sdiw = (ScannerDeviceInfoWrapper)DeviceNameLookupEdit.EditValue;
+          var scanner = (ScannerDeviceInfoWrapper)DeviceNameLookupEdit.EditValue;
           var deviceManager = new WIA.DeviceManager();
           foreach (WIA.DeviceInfo info in deviceManager.DeviceInfos)
           {
-            if ((info.DeviceID ?? "") == (sdiw.DeviceID ?? ""))
+            if ((info.DeviceID ?? "") == (scanner.DeviceID ?? ""))
             {
-              var t = (WIA.Properties)info.Properties;
               WiaDev = info.Connect();
               if (_item == null) _item = WiaDev.Items[1];
 
@@ -598,9 +592,9 @@ namespace Solrenia.Core.RDPClient.Controls
         var device = (DeviceInfoWrapper)DeviceNameLookupEdit.EditValue;
         if (device != null)
         {
-          var ss = _uow.FindObject<SystemSettings>((CriteriaOperator)null);
-          if (ss == null) ss = new SystemSettings(_uow);
-          ss.LastUsedDevice = device.DeviceID;
+          var systemSettings = _uow.FindObject<SystemSettings>((CriteriaOperator)null);
+          if (systemSettings == null) systemSettings = new SystemSettings(_uow);
+          systemSettings.LastUsedDevice = device.DeviceID;
           _uow.CommitChanges();
         }
       }
@@ -639,23 +633,23 @@ namespace Solrenia.Core.RDPClient.Controls
     /// </summary>
     private void DelayEnableDisableControls(int milliseconds, bool enable)
     {
-      using var tmr = new System.Windows.Forms.Timer();
-      if (milliseconds == 0 || milliseconds < 0) return;
-      tmr.Interval = milliseconds;
+      using var timer = new System.Windows.Forms.Timer();
+      if (milliseconds <= 0) return;
+      timer.Interval = milliseconds;
 
-      tmr.Enabled = true;
-      tmr.Start();
+      timer.Enabled = true;
+      timer.Start();
 
       // Wait for some timer callback, e.g. by polling a boolean variable that you
       // set in the callback:
-      tmr.Tick += (s, e) =>
+      timer.Tick += (s, e) =>
       {
-        tmr.Enabled = false;
-        tmr.Stop();
+        timer.Enabled = false;
+        timer.Stop();
         EnableDisableControls(enable);
       };
 
-      while (tmr.Enabled)
+      while (timer.Enabled)
       {
         Application.DoEvents();
       }
@@ -713,12 +707,12 @@ namespace Solrenia.Core.RDPClient.Controls
       {
         videoCapabilities = videoDevice.VideoCapabilities;
         snapshotCapabilities = videoDevice.SnapshotCapabilities;
-        foreach (AForge.Video.DirectShow.VideoCapabilities capabilty in videoCapabilities)
+        foreach (AForge.Video.DirectShow.VideoCapabilities capability in videoCapabilities)
         {
-          if (!resolutionsList.Contains(capabilty.FrameSize))
+          if (!resolutionsList.Contains(capability.FrameSize))
           {
-            resolutionsList.Add(capabilty.FrameSize);
-            frameRateList.Add(capabilty.AverageFrameRate);
+            resolutionsList.Add(capability.FrameSize);
+            frameRateList.Add(capability.AverageFrameRate);
           }
         }
       }
@@ -742,7 +736,7 @@ namespace Solrenia.Core.RDPClient.Controls
       // The open-file dialog runs on a separate STA thread and is owned by a hidden top-most form,
       // so it appears above a top-most host. The calling thread blocks in Join until the dialog
       // closes.
-      string FileName = null;
+      string fileName = null;
       var restartCameraMonitoring = false;
       var deviceToStop = videoDevice;
       if (CameraMode == CameraModeEnum.Monitoring)
@@ -751,7 +745,7 @@ namespace Solrenia.Core.RDPClient.Controls
         CameraMode = CameraModeEnum.Captured;
       }
 
-      var t = new Thread(() =>
+      var dialogThread = new Thread(() =>
       {
         using (var ofd = new XtraOpenFileDialog())
         {
@@ -760,47 +754,47 @@ namespace Solrenia.Core.RDPClient.Controls
           var regex = new Regex(@"(?<Name>[^|]*)\|(?<Extension>[^|]*)\|?");
 
           var filters = regex.Matches(ofd.Filter);
-          var a = new Match[filters.Count];
-          filters.CopyTo(a, 0);
+          var filterMatches = new Match[filters.Count];
+          filters.CopyTo(filterMatches, 0);
 
 
-          ofd.FilterIndex = Array.FindIndex(a, m => m.Value.StartsWith("All Picture Files")) + 1;
+          ofd.FilterIndex = Array.FindIndex(filterMatches, m => m.Value.StartsWith("All Picture Files")) + 1;
           ofd.InitialDirectory =
             Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
           ofd.Multiselect = false;
 
-          using (var f = new Form())
+          using (var owner = new Form())
           {
-            f.StartPosition = FormStartPosition.CenterScreen;
-            f.TopMost = true;
-            f.TopLevel = true;
+            owner.StartPosition = FormStartPosition.CenterScreen;
+            owner.TopMost = true;
+            owner.TopLevel = true;
 
-            if (ofd.ShowDialog(f) == DialogResult.OK)
+            if (ofd.ShowDialog(owner) == DialogResult.OK)
             {
-              FileName = ofd.FileName;
+              fileName = ofd.FileName;
             }
           }
         }
       });
 
       // Run your code from a thread that joins the STA Thread
-      t.SetApartmentState(ApartmentState.STA);
-      t.Start();
+      dialogThread.SetApartmentState(ApartmentState.STA);
+      dialogThread.Start();
       // Spins until the dialog thread has started, so that Join does not run against a thread that
       // has not begun.
       do
-      { } while (!t.IsAlive);
+      { } while (!dialogThread.IsAlive);
       Thread.Sleep(1);
-      t.Join();
+      dialogThread.Join();
 
-      if (FileName != null)
+      if (fileName != null)
       {
         restartCameraMonitoring = false;
         if (this.PictureEdit.InvokeRequired)
         {
           this.PictureEdit.Invoke(new MethodInvoker(() =>
           {
-            PictureEdit.Image = Image.FromFile(FileName);
+            PictureEdit.Image = Image.FromFile(fileName);
             // Fits the loaded image to the control without enlarging it past 100%. For example, a
             // 774x679 control and a 3000x2000 image give min((762 * 100) / 3000, (677 * 100) /
             // 2000) = min(25.4, 33.85), which rounds to 25.
@@ -811,7 +805,7 @@ namespace Solrenia.Core.RDPClient.Controls
         }
         else
         {
-          PictureEdit.Image = Image.FromFile(FileName);
+          PictureEdit.Image = Image.FromFile(fileName);
           var zoom = (int)Math.Round(Math.Min(100d, Math.Min(((this.PictureEdit.Width - 12) * 100) / (double)PictureEdit.Image.Width, ((this.PictureEdit.Height - 2) * 100) / (double)PictureEdit.Image.Height)));
           PictureEdit.Properties.ZoomPercent = zoom;
           ShowHideRecaptureTileItem(true);
@@ -836,22 +830,22 @@ namespace Solrenia.Core.RDPClient.Controls
     private void LoadProfiles(CameraScannerSetting scannerSettings)
     {
       ProfileLookUpEdit.Properties.DataSource = scannerSettings.CameraScannerProfiles;
-      var p = (CameraScannerProfile)_uow.FindObject(typeof(CameraScannerProfile),
+      var profile = (CameraScannerProfile)_uow.FindObject(typeof(CameraScannerProfile),
         CriteriaOperator.And(
             CameraScannerProfile.Fields.IsDefault == true,
             CameraScannerProfile.Fields.CameraScannerSetting == scannerSettings)
         );
 
-      if (p == null)
+      if (profile == null)
       {
         //create a default profile
-        p = CreateProfile(scannerSettings);
-        p.IsDefault = true;
+        profile = CreateProfile(scannerSettings);
+        profile.IsDefault = true;
         _uow.CommitChanges();
       }
 
-      CurrentProfile = p;
-      ProfileLookUpEdit.EditValue = p;
+      CurrentProfile = profile;
+      ProfileLookUpEdit.EditValue = profile;
     }
 
     /// <summary>
@@ -948,20 +942,20 @@ namespace Solrenia.Core.RDPClient.Controls
         (CameraScannerSetting)_uow.FindObject(typeof(CameraScannerSetting),
           CriteriaOperator.And(CameraScannerSetting.Fields.DeviceID == wrapper.Name));
 
-      var p = CreateProfile(scannerSettings);
+      var profile = CreateProfile(scannerSettings);
 
-      var oid = p.Oid;
-      using (var f = new ScannerProfileForm(ref oid, ref _item, ref resolutionsList))
+      var oid = profile.Oid;
+      using (var profileForm = new ScannerProfileForm(ref oid, ref _item, ref resolutionsList))
       {
-        f.TopMost = true;
-        f.ShowDialog();
+        profileForm.TopMost = true;
+        profileForm.ShowDialog();
       }
 
-      p.Oid = oid;
+      profile.Oid = oid;
       SaveSettings();
       ((XPCollection)ProfileLookUpEdit.Properties.DataSource).Reload();
-      ProfileLookUpEdit.EditValue = p;
-      CurrentProfile = p;
+      ProfileLookUpEdit.EditValue = profile;
+      CurrentProfile = profile;
 
     }
 
@@ -1012,14 +1006,14 @@ namespace Solrenia.Core.RDPClient.Controls
         CameraMode = CameraModeEnum.NotSet;
       }
       //can we load a default ?
-      var ss = _uow.FindObject<SystemSettings>((CriteriaOperator)null);
-      if (ss == null) ss = new SystemSettings(_uow);
+      var systemSettings = _uow.FindObject<SystemSettings>((CriteriaOperator)null);
+      if (systemSettings == null) systemSettings = new SystemSettings(_uow);
 
-      foreach (var i in devices)
+      foreach (var device in devices)
       {
-        if ((i.DeviceID ?? "") == (ss.LastUsedDevice ?? ""))
+        if ((device.DeviceID ?? "") == (systemSettings.LastUsedDevice ?? ""))
         {
-          DeviceNameLookupEdit.EditValue = i;
+          DeviceNameLookupEdit.EditValue = device;
           if (DeviceNameLookupEdit.EditValue is ScannerDeviceInfoWrapper)
           {
             MainLayoutControl.BeginUpdate();
@@ -1056,7 +1050,7 @@ namespace Solrenia.Core.RDPClient.Controls
           var ts = DateTime.Now - time;
           if (ts.Milliseconds < 500)
           {
-            e.Graphics.DrawString("Monitoring", mon_font, brush, new Point(10, 10));
+            e.Graphics.DrawString("Monitoring", monitoringFont, brush, new Point(10, 10));
           }
           else if (ts.Seconds >= 650)
           {
@@ -1074,7 +1068,7 @@ namespace Solrenia.Core.RDPClient.Controls
       }
     }
 
-    private void pictureEdit1_MouseDown(object sender, MouseEventArgs e)
+    private void PictureEdit_MouseDown(object sender, MouseEventArgs e)
     {
       if (CameraMode == CameraModeEnum.Monitoring) return;
       if (e.Button != MouseButtons.Left) return;
@@ -1082,11 +1076,11 @@ namespace Solrenia.Core.RDPClient.Controls
       ResetLasso();
       sourceImage = PictureEdit.Image;
       CropImageButton.Enabled = false;
-      ((sender as PictureEdit))?.Refresh();
+      (sender as PictureEdit)?.Refresh();
       OnMouseDown(e);
     }
 
-    private void pictureEdit1_MouseMove(object sender, MouseEventArgs e)
+    private void PictureEdit_MouseMove(object sender, MouseEventArgs e)
     {
       if (CameraMode == CameraModeEnum.Monitoring) return;
       if (e.Button != MouseButtons.Left) return;
@@ -1097,7 +1091,7 @@ namespace Solrenia.Core.RDPClient.Controls
       {
         lasso = new Rectangle(mouseDownPoint.X, mouseDownPoint.Y, currentPoint.X - mouseDownPoint.X,
           currentPoint.Y - mouseDownPoint.Y);
-        ((sender as PictureEdit))?.Refresh();
+        (sender as PictureEdit)?.Refresh();
       }
       OnMouseMove(e);
     }
@@ -1107,13 +1101,13 @@ namespace Solrenia.Core.RDPClient.Controls
     /// enabled only when the result has a positive width and height, so dragging up or left leaves
     /// Crop disabled.
     /// </summary>
-    private void pictureEdit1_MouseUp(object sender, MouseEventArgs e)
+    private void PictureEdit_MouseUp(object sender, MouseEventArgs e)
     {
       if (CameraMode == CameraModeEnum.Monitoring) return;
       try
       {
         var pe = sender as PictureEdit;
-        var startPoint = ConvertPoint(pe, (lasso.Location));
+        var startPoint = ConvertPoint(pe, lasso.Location);
         var endPoint = ConvertPoint(pe, new Point(lasso.Right, lasso.Bottom));
         if (startPoint.X < 0)
         {
@@ -1150,7 +1144,7 @@ namespace Solrenia.Core.RDPClient.Controls
       }
     }
     /// <summary>
-    /// Posts the process.
+    /// Deskews and trims the image as the current profile asks, then shows it.
     /// </summary>
     private void PostProcess(ref Bitmap img)
     {
@@ -1301,12 +1295,11 @@ namespace Solrenia.Core.RDPClient.Controls
         }
 
       }
-      var args = new System.EventArgs();
       Image = PictureEdit.Image;
       // The captured date is set at save time, so the host receives the time of saving, not the
       // time the frame was taken.
       CapturedDateEdit.EditValue = DateTime.Now;
-      ImageGrabbed?.Invoke(this, args, Image, true);
+      ImageGrabbed?.Invoke(this, new EventArgs(), Image, true);
       this.isSaving = false;
       ParentForm.Close();
     }
@@ -1570,23 +1563,23 @@ namespace Solrenia.Core.RDPClient.Controls
     /// Applies each VideoProcAmp value only when it lies inside the range the device reports, so a
     /// value that is out of range is left at the device's current setting.
     /// </summary>
-    private void SetupProperties(DirectShowLib.DsDevice dev, int brightness, int contrast, int backlightcompensation, int sharpness)
+    private void SetupProperties(DirectShowLib.DsDevice dev, int brightness, int contrast, int backlightCompensation, int sharpness)
     {
-      object temp;
+      object baseFilter;
       var iid_iBaseFilter = new Guid("56a86895-0ad4-11ce-b03a-0020af0ba770");
-      dev.Mon.BindToObject(null, null, ref iid_iBaseFilter, out temp);
+      dev.Mon.BindToObject(null, null, ref iid_iBaseFilter, out baseFilter);
 
-      var cp = (DirectShowLib.IAMVideoProcAmp)temp;
+      var procAmp = (DirectShowLib.IAMVideoProcAmp)baseFilter;
 
-      cp.GetRange(DirectShowLib.VideoProcAmpProperty.Brightness, out int bmin, out int bmax, out int bstep, out int bdefault, out DirectShowLib.VideoProcAmpFlags bflags);
-      cp.GetRange(DirectShowLib.VideoProcAmpProperty.Sharpness, out int smin, out int smax, out int sstep, out int sdefault, out var SharpnessFlags);
-      cp.GetRange(DirectShowLib.VideoProcAmpProperty.BacklightCompensation, out int blmin, out int blmax, out int blstep, out int bldefault, out var blflags);
-      cp.GetRange(DirectShowLib.VideoProcAmpProperty.Contrast, out int cmin, out int cmax, out int cstep, out int cdefault, out var contrastFlags);
+      procAmp.GetRange(DirectShowLib.VideoProcAmpProperty.Brightness, out int bmin, out int bmax, out int bstep, out int bdefault, out DirectShowLib.VideoProcAmpFlags bflags);
+      procAmp.GetRange(DirectShowLib.VideoProcAmpProperty.Sharpness, out int smin, out int smax, out int sstep, out int sdefault, out var sflags);
+      procAmp.GetRange(DirectShowLib.VideoProcAmpProperty.BacklightCompensation, out int blmin, out int blmax, out int blstep, out int bldefault, out var blflags);
+      procAmp.GetRange(DirectShowLib.VideoProcAmpProperty.Contrast, out int cmin, out int cmax, out int cstep, out int cdefault, out var contrastFlags);
 
-      if (brightness >= bmin && brightness <= bmax) cp.Set(DirectShowLib.VideoProcAmpProperty.Brightness, brightness, bflags);
-      if (sharpness >= smin && sharpness <= smax) cp.Set(DirectShowLib.VideoProcAmpProperty.Sharpness, sharpness, SharpnessFlags);
-      if (backlightcompensation >= blmin && backlightcompensation <= blmax) cp.Set(DirectShowLib.VideoProcAmpProperty.BacklightCompensation, backlightcompensation, blflags);
-      if (contrast >= cmin && contrast <= cmax) cp.Set(DirectShowLib.VideoProcAmpProperty.Contrast, contrast, contrastFlags);
+      if (brightness >= bmin && brightness <= bmax) procAmp.Set(DirectShowLib.VideoProcAmpProperty.Brightness, brightness, bflags);
+      if (sharpness >= smin && sharpness <= smax) procAmp.Set(DirectShowLib.VideoProcAmpProperty.Sharpness, sharpness, sflags);
+      if (backlightCompensation >= blmin && backlightCompensation <= blmax) procAmp.Set(DirectShowLib.VideoProcAmpProperty.BacklightCompensation, backlightCompensation, blflags);
+      if (contrast >= cmin && contrast <= cmax) procAmp.Set(DirectShowLib.VideoProcAmpProperty.Contrast, contrast, contrastFlags);
     }
 
     private void ShowHideRecaptureTileItem(bool show)
@@ -1652,14 +1645,14 @@ namespace Solrenia.Core.RDPClient.Controls
             EnumeratedSupportedFrameSizes(videoDevice);
           }
         }
-        var p = CurrentProfile.Oid;
-        using (var f = new ScannerProfileForm(ref p, ref _item, ref resolutionsList))
+        var oid = CurrentProfile.Oid;
+        using (var profileForm = new ScannerProfileForm(ref oid, ref _item, ref resolutionsList))
         {
-          f.TopMost = true;
-          f.ShowDialog();
+          profileForm.TopMost = true;
+          profileForm.ShowDialog();
         }
 
-        CurrentProfile.Oid = p;
+        CurrentProfile.Oid = oid;
 
         if (string.IsNullOrEmpty(CurrentProfile.ProfileName))
         {
@@ -1804,9 +1797,9 @@ namespace Solrenia.Core.RDPClient.Controls
           // wait for itself) and its frame is still shown.
           if (sender != videoDevice)
           {
-            var d = (AForge.Video.DirectShow.VideoCaptureDevice)sender;
-            d.NewFrame -= this.videoDevice_SnapshotFrame;
-            d.SignalToStop();
+            var replacedDevice = (AForge.Video.DirectShow.VideoCaptureDevice)sender;
+            replacedDevice.NewFrame -= this.videoDevice_SnapshotFrame;
+            replacedDevice.SignalToStop();
           }
 
           // The frame is cloned because the library reuses or disposes its frame once this handler
