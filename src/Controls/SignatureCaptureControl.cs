@@ -272,16 +272,16 @@ namespace Solrenia.Core.RDPClient.Controls
             {
                 if (sigPlusNET != null)
                 {
-                    sigPlusNET.Click -= new EventHandler(SigPlusNET1_Click);
-                    sigPlusNET.PenUp -= new EventHandler(SigPlusNET1_PenUp);
+                    sigPlusNET.Click -= new EventHandler(SigPlusNET_Click);
+                    sigPlusNET.PenUp -= new EventHandler(SigPlusNET_PenUp);
                 }
 
                 sigPlusNET = value;
 
                 if (sigPlusNET != null)
                 {
-                    sigPlusNET.Click += new EventHandler(SigPlusNET1_Click);
-                    sigPlusNET.PenUp += new EventHandler(SigPlusNET1_PenUp);
+                    sigPlusNET.Click += new EventHandler(SigPlusNET_Click);
+                    sigPlusNET.PenUp += new EventHandler(SigPlusNET_PenUp);
                 }
             }
         }
@@ -289,7 +289,7 @@ namespace Solrenia.Core.RDPClient.Controls
         /// <summary>
         /// The tablet is switched on first so the LCD command can be sent.
         /// </summary>
-        private void BackLightOff()
+        private void BacklightOff()
         {
             // Turn LCD Backlight off
             byte[] lpLCDCmdData = { 0x3 };
@@ -342,10 +342,8 @@ namespace Solrenia.Core.RDPClient.Controls
                         continue;
                     }
 
-                    int width = SigPlusNET?.LCDStringWidth(TextFont, line) ?? 0;
                     int height = SigPlusNET?.LCDStringHeight(TextFont, line) ?? 0;
 
-                    using Bitmap tempImage = new(width + 2, height + 2, PixelFormat.Format32bppArgb);
                     // Retries every 100 ms, at most 10 times, until the pad accepts the write. With
                     // no pad instance the ?. yields null, the comparison with false is false, and
                     // the loop ends.
@@ -359,49 +357,49 @@ namespace Solrenia.Core.RDPClient.Controls
                         line) == false && ++attempts < 10)
                         Thread.Sleep(100);
 
-                    yLocation += tempImage.Height + LineSpacing;
+                    yLocation += height + 2 + LineSpacing;
                 }
 
                 using (Bitmap tempImage = new(lcdSize.Width, lcdSize.Height, PixelFormat.Format32bppArgb))
                 {
                     using Graphics graphics = Graphics.FromImage(tempImage);
-                    SizeF size1 = graphics.MeasureString(ClearButtonText, TextFont);
-                    SizeF size2 = graphics.MeasureString(FinishButtonText, TextFont);
+                    SizeF clearTextSize = graphics.MeasureString(ClearButtonText, TextFont);
+                    SizeF finishTextSize = graphics.MeasureString(FinishButtonText, TextFont);
                     // Both buttons share one size: the wider and taller of the two captions plus
                     // 10 pixels across and 4 down.
-                    float width = Math.Max(size1.Width, size2.Width) + 10;
-                    float height = Math.Max(size1.Height, size2.Height) + 4;
+                    float width = Math.Max(clearTextSize.Width, finishTextSize.Width) + 10;
+                    float height = Math.Max(clearTextSize.Height, finishTextSize.Height) + 4;
 
-                    using (Bitmap tempImage2 = new((int)width, (int)height, PixelFormat.Format32bppArgb))
+                    using (Bitmap buttonImage = new((int)width, (int)height, PixelFormat.Format32bppArgb))
                     {
-                        using Graphics graphics2 = Graphics.FromImage(tempImage2);
-                        graphics2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
-                        graphics2.FillRectangle(Brushes.White, new Rectangle(0, 0, tempImage2.Width, tempImage2.Height));
-                        graphics2.FillRoundedRectangle(Brushes.Black, new Rectangle(1, 1, tempImage2.Width - 2, tempImage2.Height - 2), 5);
-                        graphics2.DrawString(ClearButtonText, TextFont, Brushes.White, (tempImage2.Width - size1.Width) / 2, (tempImage2.Height - size1.Height) / 2);
+                        using Graphics buttonGraphics = Graphics.FromImage(buttonImage);
+                        buttonGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
+                        buttonGraphics.FillRectangle(Brushes.White, new Rectangle(0, 0, buttonImage.Width, buttonImage.Height));
+                        buttonGraphics.FillRoundedRectangle(Brushes.Black, new Rectangle(1, 1, buttonImage.Width - 2, buttonImage.Height - 2), 5);
+                        buttonGraphics.DrawString(ClearButtonText, TextFont, Brushes.White, (buttonImage.Width - clearTextSize.Width) / 2, (buttonImage.Height - clearTextSize.Height) / 2);
                         if (SigPlusNET is object)
-                            SigPlusNET.LCDSendGraphic(0, 2, 5, 5, tempImage2);
+                            SigPlusNET.LCDSendGraphic(0, 2, 5, 5, buttonImage);
 
                         if (SigPlusNET is object)
-                            SigPlusNET.KeyPadAddHotSpot(0, 1, 5, 5, (short)tempImage2.Width, (short)tempImage2.Height);
+                            SigPlusNET.KeyPadAddHotSpot(0, 1, 5, 5, (short)buttonImage.Width, (short)buttonImage.Height);
                     }
 
-                    using (Bitmap tempImage2 = new((int)width, (int)height, PixelFormat.Format32bppArgb))
+                    using (Bitmap buttonImage = new((int)width, (int)height, PixelFormat.Format32bppArgb))
                     {
                         // Right-aligns the Finish button with a 5-pixel margin. For a 240-pixel
-                        // LCD and a 50-pixel button, X = 185.
-                        int X = (int)(lcdSize.Width - width - 5);
+                        // LCD and a 50-pixel button, finishX = 185.
+                        int finishX = (int)(lcdSize.Width - width - 5);
 
-                        using Graphics graphics2 = Graphics.FromImage(tempImage2);
-                        graphics2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
-                        graphics2.FillRectangle(Brushes.White, new Rectangle(0, 0, tempImage2.Width, tempImage2.Height));
-                        graphics2.FillRoundedRectangle(Brushes.Black, new Rectangle(1, 1, tempImage2.Width - 2, tempImage2.Height - 2), 5);
-                        graphics2.DrawString(FinishButtonText, TextFont, Brushes.White, (tempImage2.Width - size2.Width) / 2, (tempImage2.Height - size2.Height) / 2);
+                        using Graphics buttonGraphics = Graphics.FromImage(buttonImage);
+                        buttonGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
+                        buttonGraphics.FillRectangle(Brushes.White, new Rectangle(0, 0, buttonImage.Width, buttonImage.Height));
+                        buttonGraphics.FillRoundedRectangle(Brushes.Black, new Rectangle(1, 1, buttonImage.Width - 2, buttonImage.Height - 2), 5);
+                        buttonGraphics.DrawString(FinishButtonText, TextFont, Brushes.White, (buttonImage.Width - finishTextSize.Width) / 2, (buttonImage.Height - finishTextSize.Height) / 2);
                         if (SigPlusNET is object)
-                            SigPlusNET.LCDSendGraphic(0, 2, X, 5, tempImage2);
+                            SigPlusNET.LCDSendGraphic(0, 2, finishX, 5, buttonImage);
 
                         if (SigPlusNET is object)
-                            SigPlusNET.KeyPadAddHotSpot(1, 1, (short)X, 5, (short)tempImage2.Width, (short)tempImage2.Height);
+                            SigPlusNET.KeyPadAddHotSpot(1, 1, (short)finishX, 5, (short)buttonImage.Width, (short)buttonImage.Height);
                     }
                 }
 
@@ -458,9 +456,9 @@ namespace Solrenia.Core.RDPClient.Controls
 
         public event SignatureCompleteEventHandler SignatureComplete;
 
-        private void NotifyPropertyChanged(string info)
+        private void NotifyPropertyChanged(string propertyName)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(info));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         private void SetTabletDefaults()
@@ -486,9 +484,9 @@ namespace Solrenia.Core.RDPClient.Controls
             {
                 SigPlusNET.SetTabletState(0);
                 SigPlusNET.LCDClear();
-                SigPlusNET.LCDRefresh((byte)0, 0, 0, lcdSize.Width, lcdSize.Height);
-                SigPlusNET.PenUp -= new EventHandler(SigPlusNET1_PenUp);
-                SigPlusNET.Click -= new EventHandler(SigPlusNET1_Click);
+                SigPlusNET.LCDRefresh(0, 0, 0, lcdSize.Width, lcdSize.Height);
+                SigPlusNET.PenUp -= new EventHandler(SigPlusNET_PenUp);
+                SigPlusNET.Click -= new EventHandler(SigPlusNET_Click);
                 SignatureTextEdit.EditValueChanged -= new EventHandler(SignatureTextEdit_EditValueChanged);
                 SigPlusNET.Close();
                 SigPlusNET?.Dispose();
@@ -558,7 +556,7 @@ namespace Solrenia.Core.RDPClient.Controls
         /// and buttons are set up only when SplashLogo is set, and then only after a 3-second pause
         /// on a thread-pool thread, so this returns before setup finishes.
         /// </summary>
-        private void SigPlusNET1_Click(object sender, EventArgs e)
+        private void SigPlusNET_Click(object sender, EventArgs e)
         {
             try
             {
@@ -619,7 +617,7 @@ namespace Solrenia.Core.RDPClient.Controls
         /// Finish button, as registered in DoSignatureSetup. All exceptions are swallowed, and
         /// HandlingPenUp is reset in finally so a failure never blocks later pen-ups.
         /// </summary>
-        private void SigPlusNET1_PenUp(object sender, EventArgs e)
+        private void SigPlusNET_PenUp(object sender, EventArgs e)
         {
             try
             {
@@ -685,7 +683,7 @@ namespace Solrenia.Core.RDPClient.Controls
 
                             if (signaturePadType == SignaturePadTypeEnum.T_LBK750SE_WFB1_R)
                             {
-                                BackLightOff();
+                                BacklightOff();
                             }
                             ControlProcessingComplete?.Invoke(this, new EventArgs());
                         }).BeginInvoke(null, null);
@@ -717,7 +715,7 @@ namespace Solrenia.Core.RDPClient.Controls
 
                             if (signaturePadType == SignaturePadTypeEnum.T_LBK750SE_WFB1_R)
                             {
-                                BackLightOff();
+                                BacklightOff();
                             }
                             ControlProcessingComplete?.Invoke(this, new EventArgs());
                         }).BeginInvoke(null, null);
@@ -761,12 +759,12 @@ namespace Solrenia.Core.RDPClient.Controls
         /// </summary>
         public void Clear()
         {
-            SigPlusNET1_Click(this, null);
+            SigPlusNET_Click(this, null);
         }
 
         public void StartCapture()
         {
-            SigPlusNET1_Click(this, EventArgs.Empty);
+            SigPlusNET_Click(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -866,8 +864,8 @@ namespace Solrenia.Core.RDPClient.Controls
             sigPlusNET.Size = new Size(506, 222);
             sigPlusNET.TabIndex = 4;
             sigPlusNET.Text = "SigPlusNET1";
-            sigPlusNET.PenUp += new EventHandler(SigPlusNET1_PenUp);
-            sigPlusNET.Click += new EventHandler(SigPlusNET1_Click);
+            sigPlusNET.PenUp += new EventHandler(SigPlusNET_PenUp);
+            sigPlusNET.Click += new EventHandler(SigPlusNET_Click);
             //
             // LayoutControlItemSignatureBox
             //
