@@ -1,14 +1,26 @@
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraLayout.Utils;
+using DevExpress.Xpo;
+using Solrenia.Core.RDPClient.Enums;
+using Solrenia.Core.RDPClient.Forms;
+using Solrenia.Core.RDPClient.XPO;
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Windows.Forms;
+
 namespace Solrenia.Core.RDPClient.Controls
 {
-      public partial class CameraScannerProfileControl : global::DevExpress.XtraEditors.XtraUserControl
+    public partial class CameraScannerProfileControl : XtraUserControl
     {
-        private global::Solrenia.Core.RDPClient.XPO.CameraScannerProfile _cameraScannerProfile;
+        private CameraScannerProfile _cameraScannerProfile;
         public CameraScannerProfileControl()
         {
             this.InitializeComponent();
         }
 
-        public global::Solrenia.Core.RDPClient.XPO.CameraScannerProfile CameraScannerProfile
+        public CameraScannerProfile CameraScannerProfile
         {
             get
             {
@@ -21,7 +33,7 @@ namespace Solrenia.Core.RDPClient.Controls
                 if (this.ProfileCollection.Session != null && this.ProfileCollection.Count > 0)
                 {
                     // The collection holds only the profile shown, which the new one replaces.
-                    var list = (global::System.Collections.IList)this.ProfileCollection;
+                    var list = (IList)this.ProfileCollection;
                     this.ProfileCollection.Remove(list[0]);
                 }
 
@@ -38,21 +50,21 @@ namespace Solrenia.Core.RDPClient.Controls
                     this.ProfileCollection.Add(value);
                     // Only the scanner type shows the scanner group; every other type shows the
                     // camera group.
-                    if (value.CameraScannerSetting.ScannerType == global::Solrenia.Core.RDPClient.Enums.ScannerTypeEnum.WiaScanner)
+                    if (value.CameraScannerSetting.ScannerType == ScannerTypeEnum.WiaScanner)
                     {
-                        this.ScannerLayoutControlGroup.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
-                        this.CameraLayoutControlGroup.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+                        this.ScannerLayoutControlGroup.Visibility = LayoutVisibility.Always;
+                        this.CameraLayoutControlGroup.Visibility = LayoutVisibility.Never;
                     }
                     else
                     {
-                        this.ScannerLayoutControlGroup.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
-                        this.CameraLayoutControlGroup.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
+                        this.ScannerLayoutControlGroup.Visibility = LayoutVisibility.Never;
+                        this.CameraLayoutControlGroup.Visibility = LayoutVisibility.Always;
                     }
 
                     // set the datasourceupdate to on property change
-                    foreach (global::System.Windows.Forms.Binding binding in this.BindingContext[this.ProfileCollection].Bindings)
+                    foreach (Binding binding in this.BindingContext[this.ProfileCollection].Bindings)
                     {
-                        binding.DataSourceUpdateMode = global::System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged;
+                        binding.DataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
                     }
                 }
             }
@@ -66,20 +78,20 @@ namespace Solrenia.Core.RDPClient.Controls
         private void CheckDeleteButton()
         {
             var parent = this.Parent;
-            while (parent != null && !(parent is global::Solrenia.Core.RDPClient.Forms.ScannerProfileForm))
+            while (parent != null && !(parent is ScannerProfileForm))
             {
                 parent = parent.Parent;
             }
 
             if (parent != null)
-                ((global::Solrenia.Core.RDPClient.Forms.ScannerProfileForm)parent).DeleteButton.Enabled = !this.CameraScannerProfile.IsDefault;
+                ((ScannerProfileForm)parent).DeleteButton.Enabled = !this.CameraScannerProfile.IsDefault;
         }
 
         /// <summary>
         /// DoValidate raises Validating right away, so the trim options show or hide on the click
         /// rather than when focus leaves the check box.
         /// </summary>
-        private void AutotrimCheckEdit_EditValueChanged(object sender, global::System.EventArgs e)
+        private void AutotrimCheckEdit_EditValueChanged(object sender, EventArgs e)
         {
             this.AutotrimCheckEdit.DoValidate();
         }
@@ -92,22 +104,22 @@ namespace Solrenia.Core.RDPClient.Controls
         {
             if ((bool)this.AutotrimCheckEdit.EditValue)
             {
-                this.ToleranceLayoutControlItem.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
-                this.MinimumEdgeLenLayoutControlItem.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
+                this.ToleranceLayoutControlItem.Visibility = LayoutVisibility.Always;
+                this.MinimumEdgeLenLayoutControlItem.Visibility = LayoutVisibility.Always;
             }
             else
             {
-                this.ToleranceLayoutControlItem.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
-                this.MinimumEdgeLenLayoutControlItem.Visibility = global::DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+                this.ToleranceLayoutControlItem.Visibility = LayoutVisibility.Never;
+                this.MinimumEdgeLenLayoutControlItem.Visibility = LayoutVisibility.Never;
             }
         }
 
-        private void AutotrimCheckEdit_Validating(object sender, global::System.ComponentModel.CancelEventArgs e)
+        private void AutotrimCheckEdit_Validating(object sender, CancelEventArgs e)
         {
             this.ShowHideAutoTrimOptions();
         }
 
-        private void ImageIntentLookupEdit_EditValueChanged(object sender, global::System.EventArgs e)
+        private void ImageIntentLookupEdit_EditValueChanged(object sender, EventArgs e)
         {
         }
 
@@ -116,41 +128,42 @@ namespace Solrenia.Core.RDPClient.Controls
         /// photo exclude one another, and shaded excludes text. The items are read by position, 0
         /// to 4, so the item order must match these names.
         /// </summary>
-        private void ImageIntentLookupEdit_EditValueChanging(object sender, global::DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+        private void ImageIntentLookupEdit_EditValueChanging(object sender, ChangingEventArgs e)
         {
-            if (((global::DevExpress.XtraEditors.CheckedComboBoxEdit)sender).Properties.Items.Count > 0)
+            var items = ((CheckedComboBoxEdit)sender).Properties.Items;
+            if (items.Count > 0)
             {
-                var line = ((global::DevExpress.XtraEditors.CheckedComboBoxEdit)sender).Properties.Items[0].CheckState == global::System.Windows.Forms.CheckState.Checked;
-                var magenta = ((global::DevExpress.XtraEditors.CheckedComboBoxEdit)sender).Properties.Items[1].CheckState == global::System.Windows.Forms.CheckState.Checked;
-                var photo = ((global::DevExpress.XtraEditors.CheckedComboBoxEdit)sender).Properties.Items[2].CheckState == global::System.Windows.Forms.CheckState.Checked;
-                var shaded = ((global::DevExpress.XtraEditors.CheckedComboBoxEdit)sender).Properties.Items[3].CheckState == global::System.Windows.Forms.CheckState.Checked;
-                var text = ((global::DevExpress.XtraEditors.CheckedComboBoxEdit)sender).Properties.Items[4].CheckState == global::System.Windows.Forms.CheckState.Checked;
-                if ((line == true) && (magenta == true))
+                var line = items[0].CheckState == CheckState.Checked;
+                var magenta = items[1].CheckState == CheckState.Checked;
+                var photo = items[2].CheckState == CheckState.Checked;
+                var shaded = items[3].CheckState == CheckState.Checked;
+                var text = items[4].CheckState == CheckState.Checked;
+                if (line && magenta)
                     e.Cancel = true;
-                if ((line == true) && (photo == true))
+                if (line && photo)
                     e.Cancel = true;
-                if ((magenta == true) && (photo == true))
+                if (magenta && photo)
                     e.Cancel = true;
-                if ((shaded == true) && (text == true))
+                if (shaded && text)
                     e.Cancel = true;
             }
         }
 
-        private void CameraScannerProfileControl_Load(object sender, global::System.EventArgs e)
+        private void CameraScannerProfileControl_Load(object sender, EventArgs e)
         {
             // Gives both custom-size captions the same width so their editors line up.
             this.ToleranceLayoutControlItem.TextSize = this.MinimumEdgeLenLayoutControlItem.TextSize;
             this.ShowHideAutoTrimOptions();
         }
 
-        private void DefaultButton_Click(object sender, global::System.EventArgs e)
+        private void DefaultButton_Click(object sender, EventArgs e)
         {
             // Clears every other default profile of the same setting, which keeps at most one
             // default per device setting. The changes stay in the session; nothing is saved here.
-            var profiles = new global::DevExpress.Xpo.XPCollection(this.CameraScannerProfile.Session, typeof(global::Solrenia.Core.RDPClient.XPO.CameraScannerProfile), global::Solrenia.Core.RDPClient.XPO.CameraScannerProfile.Fields.IsDefault == true & global::Solrenia.Core.RDPClient.XPO.CameraScannerProfile.Fields.CameraScannerSetting == this.CameraScannerProfile.CameraScannerSetting);
+            var profiles = new XPCollection(this.CameraScannerProfile.Session, typeof(CameraScannerProfile), CameraScannerProfile.Fields.IsDefault == true & CameraScannerProfile.Fields.CameraScannerSetting == this.CameraScannerProfile.CameraScannerSetting);
             foreach (var profile in profiles)
             {
-                ((global::Solrenia.Core.RDPClient.XPO.CameraScannerProfile)profile).IsDefault = false;
+                ((CameraScannerProfile)profile).IsDefault = false;
             }
 
             this.CameraScannerProfile.IsDefault = true;

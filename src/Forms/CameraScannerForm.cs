@@ -151,7 +151,7 @@ namespace Solrenia.Core.RDPClient.Forms
         #region Events
 
         private void ScannerControl_TransferImages(object sender, EventArgs e,
-            System.Drawing.Image Image, bool close)
+            System.Drawing.Image image, bool close)
         {
             // Assigning the control's own bitmap hits the equality check in the setter, so nothing
             // is disposed.
@@ -163,7 +163,7 @@ namespace Solrenia.Core.RDPClient.Forms
             // must read as no date.
             DateTime expiryDate = (DateTime)(scannerControl.ExpiryDateEdit.EditValue ?? DateTime.MinValue);
             // pass back in the image & properties
-            ImageGrabbed?.Invoke(sender, new ImageGrabbedArgs(ref Image,
+            ImageGrabbed?.Invoke(sender, new ImageGrabbedArgs(ref image,
                                capturedOnDate, expiryDate, (string)scannerControl.NameTextEdit.EditValue));
         }
 
