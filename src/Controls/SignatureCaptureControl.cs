@@ -856,7 +856,7 @@ namespace Solrenia.Core.RDPClient.Controls
             // sigPlusNET
             //
             sigPlusNET.BackColor = Color.White;
-            sigPlusNET.BackgroundImage = Solrenia.Core.RDPClient.Properties.Resources.SigantureImage;
+            sigPlusNET.BackgroundImage = Solrenia.Core.RDPClient.Properties.Resources.SignatureImage;
             sigPlusNET.BackgroundImageLayout = ImageLayout.Zoom;
             sigPlusNET.ForeColor = Color.Black;
             sigPlusNET.Location = new Point(4, 20);

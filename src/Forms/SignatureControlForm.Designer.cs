@@ -35,7 +35,7 @@ namespace Solrenia.Core.RDPClient.Forms
             this.signatureCaptureControl.SignaturePadType = Solrenia.Core.RDPClient.Enums.SignaturePadTypeEnum.None;
             this.signatureCaptureControl.SignatureText = null;
             this.signatureCaptureControl.Size = new System.Drawing.Size(661, 314);
-            this.signatureCaptureControl.SplashLogo = Solrenia.Core.RDPClient.Properties.Resources.SigantureImage;
+            this.signatureCaptureControl.SplashLogo = Solrenia.Core.RDPClient.Properties.Resources.SignatureImage;
             this.signatureCaptureControl.TabIndex = 0;
             this.signatureCaptureControl.TextFont = new System.Drawing.Font("Courier New", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             // 

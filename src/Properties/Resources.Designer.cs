@@ -30,8 +30,8 @@ namespace Solrenia.Core.RDPClient.Properties
         internal static global::System.Drawing.Icon scanner =>
             (global::System.Drawing.Icon)ResourceManager.GetObject("scanner", Culture);
 
-        internal static global::System.Drawing.Bitmap SigantureImage =>
-            (global::System.Drawing.Bitmap)ResourceManager.GetObject("SigantureImage", Culture);
+        internal static global::System.Drawing.Bitmap SignatureImage =>
+            (global::System.Drawing.Bitmap)ResourceManager.GetObject("SignatureImage", Culture);
 
         internal static global::DevExpress.Utils.Svg.SvgImage solrenia5 =>
             (global::DevExpress.Utils.Svg.SvgImage)ResourceManager.GetObject("solrenia5", Culture);
